@@ -1,0 +1,395 @@
+using System;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public class BoxMove2 : UnityEngine.MonoBehaviour
+{
+	public int BoxIndex = 0;
+	public int armPosX;
+	public int armPosY;
+	public bool canControll = false;
+	public bool isDrop = false;
+	public float dropX;
+	public bool isHook = true;
+	public float unHookTime;
+	public bool isFail = false;
+	public float dropTime;
+	public string lastCollisionTag = string.Empty;
+	public UnityEngine.GameObject lastCollisionObject;
+	public bool getCoin = false; 
+	public bool firstToLeft = false;
+	public float firstToLeftV = 0;
+	public bool firstToRight = false;
+	public float firstToRightV = 0;
+	public bool secondToLeft = false;
+	public float secondToLeftV = 0;
+	public bool secondToRight = false;
+	public float secondToRightV = 0;
+	public bool moveEnd = false;
+	public virtual void Start()
+	{
+		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");	
+		InitCamera cameraScript = (InitCamera)(object)mainCamera.GetComponent(typeof(InitCamera));
+		if (BoxIndex==0)
+		{
+			UnityEngine.GameObject[] boxList = UnityEngine.GameObject.FindGameObjectsWithTag("Box");
+			this.BoxIndex = boxList.Length;
+			UnityEngine.Debug.Log(RuntimeServices.Coerce("dangqian : " + boxList.Length, typeof(System.String)));			
+
+			cameraScript.LastBoxIndex = this.BoxIndex;
+			cameraScript.LastBox = this.gameObject;
+			this.gameObject.name = "box__" + this.BoxIndex;
+			if (cameraScript.LastDropBox == null)
+			{
+				UnityEngine.Debug.Log("没有落地的箱子");
+			}
+		}
+		
+		UnityEngine.GameObject arm = UnityEngine.GameObject.Find("ArmASC");
+		float tempX = this.transform.localPosition.x;
+		UnityEngine.Vector3 armLocalPos = arm.transform.localPosition;
+		armLocalPos.x = tempX;
+		arm.transform.localPosition = armLocalPos;
+		float tempY = this.transform.localPosition.y + 400;	
+		armLocalPos = arm.transform.localPosition;
+		armLocalPos.y = tempY;	
+		arm.transform.localPosition = armLocalPos;
+		
+		this.armPosX = (int)arm.transform.localPosition.x;
+		this.armPosY = (int)arm.transform.localPosition.y;
+
+		this.gameObject.transform.parent = arm.transform;
+		this.BoxStartMove();
+		cameraScript.StartRecord();
+	}
+		
+	public virtual void BoxStartMove()
+	{
+		canControll = false;
+		UnityEngine.GameObject arm = UnityEngine.GameObject.Find("ArmASC");
+		//BOX 拿取有难度
+		float timeL = 1.2f;
+		if (this.BoxIndex < 20)
+			timeL = 0.6f;
+		if (this.BoxIndex < 15)
+			timeL = 0.8f;
+		if (this.BoxIndex < 10)
+				timeL = 1f;
+		if (this.BoxIndex < 5)
+				timeL = 1.2f;
+		
+		iTween.MoveTo(arm, iTween.Hash("delay",0.5f,"time",timeL,"x",arm.transform.localPosition.x,"z",arm.transform.localPosition.z,"y",arm.transform.localPosition.y - 400,"islocal",true,"easeType","linear","oncomplete","FirstMoveEnd","oncompletetarget",this.gameObject));
+	}
+	
+	public virtual void FirstMoveEnd()
+	{
+		UnityEngine.GameObject arm = UnityEngine.GameObject.Find("ArmASC");
+		canControll = true;
+		iTween.MoveTo(arm, iTween.Hash("time",3.5f,"x",arm.transform.localPosition.x + 400,"z",arm.transform.localPosition.z,"y",arm.transform.localPosition.y,"islocal",true,"easeType","linear","oncomplete","SecondMoveEnd","oncompletetarget",this.gameObject));
+	}
+	
+	public virtual void SecondMoveEnd()
+	{
+		canControll = false;
+		UnityEngine.GameObject arm = UnityEngine.GameObject.Find("ArmASC");
+		float timeL = 1.2f;
+		if (this.BoxIndex < 20)
+			timeL = 0.6f;
+		if (this.BoxIndex < 15)
+			timeL = 0.8f;
+		if (this.BoxIndex < 10)
+				timeL = 1f;
+		if (this.BoxIndex < 5)
+				timeL = 1.2f;
+		
+		iTween.MoveTo(arm, iTween.Hash("time",timeL,"x",arm.transform.localPosition.x,"z",arm.transform.localPosition.z,"y",this.armPosY,"islocal",true,"easeType","linear","oncomplete","LastMoveEnd","oncompletetarget",this.gameObject));
+	}
+	
+	public virtual void CreateNewBox()
+	{
+		UnityEngine.GameObject armHand = UnityEngine.GameObject.Find("HandASC");
+		UISprite armHandSprite = (UISprite)(object)armHand.GetComponent("UISprite");
+		armHandSprite.spriteName = "ArmHand1";
+		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
+
+		UnityEngine.GameObject uiRoot = UnityEngine.GameObject.Find("UIRoot");
+		float posX = -160*(uiRoot.transform.localScale.x);
+		UnityEngine.GameObject newBox = (UnityEngine.GameObject)(UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Prefabs/box01"), new UnityEngine.Vector3(posX, 0, 0), new UnityEngine.Quaternion(0, 0, 0, 0)));
+		newBox.transform.parent = uiRoot.transform;
+		float tempZ = 272;
+		UnityEngine.Vector3 newLocalPos = newBox.transform.localPosition;
+		newLocalPos.z = tempZ;
+		newBox.transform.localPosition = newLocalPos;
+		int tempScale = 150;
+		UnityEngine.Vector3 localScale = newBox.transform.localScale;
+		localScale.x = tempScale;
+		newBox.transform.localScale = localScale;
+		tempScale = 150;
+		localScale = newBox.transform.localScale;
+		localScale.y = tempScale;
+		newBox.transform.localScale = localScale;
+		tempScale = 150;
+		localScale = newBox.transform.localScale;
+		localScale.z = tempScale;
+		newBox.transform.localScale = localScale;		
+		float tempY = mainCamera.transform.localPosition.y + 280;
+		newLocalPos = newBox.transform.localPosition;
+		newLocalPos.y = tempY;
+		newBox.transform.localPosition = newLocalPos;
+	
+	}	
+	public virtual void LockOldBox()
+	{
+		int lastBoxIndex = BoxIndex - 3;
+		if (lastBoxIndex >= 1)
+		{
+			UnityEngine.GameObject[] boxList = UnityEngine.GameObject.FindGameObjectsWithTag("Box");
+			foreach (UnityEngine.GameObject box2 in boxList)
+			{
+				BoxMove2 boxMove = (BoxMove2)(object)box2.GetComponent(typeof(BoxMove2));
+				if (boxMove.BoxIndex == lastBoxIndex)
+				{
+					UnityEngine.Debug.Log("lock box!!!!!!!!");
+					box2.transform.rigidbody.constraints = (UnityEngine.RigidbodyConstraints)126;
+				}
+			}
+		}
+	}
+	
+	public virtual void LastMoveEnd()
+	{
+		if (this.isFail)
+		{
+			return;
+		}
+		moveEnd = true;
+		canControll = false;
+		UnityEngine.Debug.Log("last move end");
+		if (isDrop)
+		{
+			CheckSuccess();
+			BoxMove2 boxMove = (BoxMove2)(object)this.gameObject.GetComponent(typeof(BoxMove2));
+			boxMove.enabled = false;
+	 
+		}
+		else
+		{
+			this.gameObject.active = false;
+			UnityEngine.Object.Destroy(this.gameObject);
+			this.CreateNewBox();			
+		}
+	}
+
+	public virtual void CheckSuccess()
+	{
+		
+		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
+		InitCamera cameraScript = (InitCamera)(object)mainCamera.GetComponent(typeof(InitCamera));
+		if (cameraScript.LastDropBox==null)
+		{
+			if (this.lastCollisionTag=="Earth")
+			{
+				cameraScript.LastDropBox = this.gameObject;
+				this.Success();
+			}
+			else
+			{
+				UnityEngine.Debug.Log("f1--");
+				this.Fail();
+			}
+		}
+		else if (this.lastCollisionTag=="Box")
+		{
+			UnityEngine.GameObject currentDrop = UnityEngine.GameObject.Find("targetName");
+			if (currentDrop!=null)
+			{
+				if (this.transform.position.y > currentDrop.transform.position.y)
+				{
+					this.Success();
+				}
+				else
+				{
+					this.Fail();				
+				}
+			}
+			else
+			{
+				this.Success();
+			}
+			
+		}
+		else
+		{
+			UnityEngine.Debug.Log("f3--");
+			this.Fail();
+		}
+		
+		if (isDrop&&!this.isFail)
+		{
+			
+			if (lastCollisionTag=="Earth")
+			{
+				UnityEngine.Debug.Log("add earth joint");
+				UnityEngine.GameObject main = UnityEngine.GameObject.Find("EarthMain");
+				UnityEngine.FixedJoint fixedJoint = null;
+				fixedJoint = (UnityEngine.FixedJoint)(object)this.gameObject.AddComponent(typeof(UnityEngine.FixedJoint));
+				fixedJoint.connectedBody = main.rigidbody;
+				fixedJoint.enableCollision = true;
+				fixedJoint.breakForce = 7.1f;
+				fixedJoint.breakTorque = 1.1f;
+			}
+			
+			if (lastCollisionTag=="Box")
+			{
+				UnityEngine.Debug.Log("add joint");
+				UnityEngine.FixedJoint fixedJoint = null;
+				fixedJoint = (UnityEngine.FixedJoint)(object)this.gameObject.AddComponent(typeof(UnityEngine.FixedJoint));
+				fixedJoint.connectedBody = lastCollisionObject.rigidbody;
+				fixedJoint.enableCollision = true;
+				
+			}
+			
+		}
+		
+	}
+	
+	public virtual void Update()
+	{
+		UnityEngine.GameObject armObject = UnityEngine.GameObject.Find("ArmASC");
+		if ((UnityEngine.Input.GetKey(UnityEngine.KeyCode.DownArrow) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.JoystickButton0)))
+		{
+		 	if (canControll)
+		 	{
+				UnityEngine.GameObject armHand = UnityEngine.GameObject.Find("HandASC");
+				UISprite armHandSprite = (UISprite)(object)armHand.GetComponent("UISprite");
+				if (armHandSprite.spriteName != "ArmHand2")
+				{
+					this.isHook =  false;
+					iTween.Pause(armObject);
+					armHandSprite.spriteName = "ArmHand2";
+				}
+				UnityEngine.GameObject uiRoot = UnityEngine.GameObject.Find("UIRoot");
+				this.gameObject.transform.parent = uiRoot.transform;
+				((UnityEngine.Component)this.transform).rigidbody.constraints = (UnityEngine.RigidbodyConstraints)56;
+			}
+		}
+		
+		if (!this.isHook)
+		{
+			if (this.unHookTime <= 0.4f)
+			{		
+				this.unHookTime += UnityEngine.Time.deltaTime;
+				if (this.unHookTime >= 0.4f)
+				{
+					iTween.Resume(armObject);
+				}
+			}
+		}		
+		
+		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
+		InitCamera cameraScript = (InitCamera)(object)mainCamera.GetComponent(typeof(InitCamera));	
+		if (cameraScript.LastDropBox!=null)
+		{
+			UnityEngine.GameObject currentDrop = cameraScript.LastDropBox as UnityEngine.GameObject;
+			if (this.transform.position.y<currentDrop.transform.position.y)
+			{
+				Fail();
+			}
+		}
+		
+		UnityEngine.Vector3 vel = this.rigidbody.velocity;
+			
+		if (this.isDrop&&!this.isFail&&!this.getCoin)
+		{
+				if (!this.firstToLeft && !this.firstToRight)
+				{
+					this.firstToLeft = true;
+					dropX = this.transform.localPosition.x;
+				}
+				
+				if (this.transform.localPosition.x < dropX&&!this.firstToLeft)
+					this.firstToLeft = true;
+				
+				if (vel.x == 0)
+				{
+					this.getCoin = true;
+					this.LockOldBox();
+					float cameraUpY = this.transform.localPosition.y + 600 - mainCamera.transform.localPosition.y;
+					iTween.MoveTo(mainCamera, iTween.Hash("delay",0.1f,"time",0.5f,"y",this.transform.localPosition.y + 600,"islocal",true,"easeType","linear"));
+					
+					UnityEngine.GameObject water = UnityEngine.GameObject.Find("WaterAndSky");
+
+					float waterUpY = cameraUpY/2;
+					iTween.MoveTo(water, iTween.Hash("delay",0.1f,"time",0.5f,"y",water.transform.localPosition.y + waterUpY,"islocal",true,"easeType","linear"));
+
+					UnityEngine.GameObject boatFram = UnityEngine.GameObject.Find("BoatFram");
+					float boatFramUpY = cameraUpY/3;
+					iTween.MoveTo(boatFram, iTween.Hash("delay",0.1f,"time",0.5f,"y",boatFram.transform.localPosition.y + boatFramUpY,"islocal",true,"easeType","linear"));
+				}
+		}
+		
+		
+	}
+
+	public virtual void FixedUpdate()
+	{
+	}
+	
+	public virtual void OnCollisionEnter(UnityEngine.Collision collisionInfo)
+	{
+		BoxMove2 boxMove = (BoxMove2)(object)this.gameObject.GetComponent(typeof(BoxMove2));
+		if(!(boxMove.enabled))
+		{
+			return;
+		}
+		this.isDrop = true;
+		dropX = this.transform.localPosition.x;
+		lastCollisionTag = collisionInfo.collider.gameObject.tag;
+		lastCollisionObject = collisionInfo.collider.gameObject;
+		if (collisionInfo.collider.gameObject.tag=="EarthOther")
+		{
+			this.Fail();
+		}
+		
+		if (collisionInfo.collider.gameObject.tag=="Box")
+		{
+			int lastBoxIndex = BoxIndex - 2;
+			BoxMove2 boxMove2 = (BoxMove2)(object)collisionInfo.collider.gameObject.GetComponent(typeof(BoxMove2));
+			if (boxMove2.BoxIndex > lastBoxIndex)
+			{
+				this.gameObject.rigidbody.constraints = (UnityEngine.RigidbodyConstraints)56;
+				collisionInfo.collider.gameObject.rigidbody.constraints = (UnityEngine.RigidbodyConstraints)56;
+				UnityEngine.Debug.Log("解锁 " + collisionInfo.collider.gameObject.name);
+				
+				UnityEngine.Debug.Log("解锁 self");
+				UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
+				InitCamera cameraScript = (InitCamera)(object)mainCamera.GetComponent(typeof(InitCamera));
+				cameraScript.LastDropBox = this.gameObject;
+			}
+		}
+		 	 
+	}
+	
+	public virtual void Success()
+	{
+		this.isFail = false;
+		this.CreateNewBox();
+	}
+	
+	public virtual void Fail()
+	{
+		this.isFail = true;
+		UnityEngine.Debug.Log("Fail!!");
+		BoxMove2 boxMove = (BoxMove2)(object)this.gameObject.GetComponent(typeof(BoxMove2));
+		boxMove.enabled = false;	
+		
+		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
+		mainCamera.SendMessage("GameOver", this.gameObject);	
+		
+
+	}
+	
+	public virtual void Main()
+	{
+	}
+}
