@@ -24,10 +24,10 @@ public class BoxMove : UnityEngine.MonoBehaviour
 			UnityEngine.GameObject[] boxList = UnityEngine.GameObject.FindGameObjectsWithTag("Box");
 			this.BoxIndex = boxList.Length;
 			UnityEngine.Debug.Log(RuntimeServices.Coerce("dangqian : " + boxList.Length, typeof(System.String)));			
-			InitCamera cameraScript = (InitCamera)mainCamera.GetComponent(typeof(InitCamera));
-			cameraScript.LastBoxIndex = this.BoxIndex;
-			cameraScript.LastBox = this.gameObject;
-			if (cameraScript.LastDropBox == null)
+			CameraController cameraScript = (CameraController)mainCamera.GetComponent(typeof(CameraController));
+			cameraScript.lastBoxIndex = this.BoxIndex;
+			cameraScript.lastBox = this.gameObject;
+			if (cameraScript.lastDropBox == null)
 			{
 				UnityEngine.Debug.Log("没有落地的箱子");
 			}
@@ -160,12 +160,12 @@ public class BoxMove : UnityEngine.MonoBehaviour
 	public virtual void CheckSuccess()
 	{
 		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
-		InitCamera cameraScript = (InitCamera)(object)mainCamera.GetComponent(typeof(InitCamera));
-		if (cameraScript.LastDropBox==null)
+		CameraController cameraScript = (CameraController)(object)mainCamera.GetComponent(typeof(CameraController));
+		if (cameraScript.lastDropBox==null)
 		{
 			if (this.lastCollisionTag=="Earth")
 			{
-				cameraScript.LastDropBox = this.gameObject;
+				cameraScript.lastDropBox = this.gameObject;
 				this.Success();
 			}
 			else
@@ -175,10 +175,10 @@ public class BoxMove : UnityEngine.MonoBehaviour
 		}
 		else if (this.lastCollisionTag=="Box")
 		{
-			UnityEngine.GameObject currentDrop = cameraScript.LastDropBox as UnityEngine.GameObject;
+			UnityEngine.GameObject currentDrop = cameraScript.lastDropBox as UnityEngine.GameObject;
 			if (this.transform.position.y > currentDrop.transform.position.y)
 			{
-				cameraScript.LastDropBox = this.gameObject;
+				cameraScript.lastDropBox = this.gameObject;
 				this.Success();
 			}
 			else
@@ -228,10 +228,10 @@ public class BoxMove : UnityEngine.MonoBehaviour
 		}		
 		
 		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
-		InitCamera cameraScript = (InitCamera)(object)mainCamera.GetComponent(typeof(InitCamera));	
-		if (cameraScript.LastDropBox!=null)
+		CameraController cameraScript = (CameraController)(object)mainCamera.GetComponent(typeof(CameraController));	
+		if (cameraScript.lastDropBox!=null)
 		{
-			UnityEngine.GameObject currentDrop = cameraScript.LastDropBox as UnityEngine.GameObject;
+			UnityEngine.GameObject currentDrop = cameraScript.lastDropBox as UnityEngine.GameObject;
 			if (this.transform.position.y<currentDrop.transform.position.y)
 			{
 				Fail();

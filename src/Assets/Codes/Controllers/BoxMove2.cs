@@ -29,17 +29,17 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	public virtual void Start()
 	{
 		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");	
-		InitCamera cameraScript = (InitCamera)(object)mainCamera.GetComponent(typeof(InitCamera));
+		CameraController cameraScript = (CameraController)(object)mainCamera.GetComponent(typeof(CameraController));
 		if (BoxIndex==0)
 		{
 			UnityEngine.GameObject[] boxList = UnityEngine.GameObject.FindGameObjectsWithTag("Box");
 			this.BoxIndex = boxList.Length;
 			UnityEngine.Debug.Log(RuntimeServices.Coerce("dangqian : " + boxList.Length, typeof(System.String)));			
 
-			cameraScript.LastBoxIndex = this.BoxIndex;
-			cameraScript.LastBox = this.gameObject;
+			cameraScript.lastBoxIndex = this.BoxIndex;
+			cameraScript.lastBox = this.gameObject;
 			this.gameObject.name = "box__" + this.BoxIndex;
-			if (cameraScript.LastDropBox == null)
+			if (cameraScript.lastDropBox == null)
 			{
 				UnityEngine.Debug.Log("没有落地的箱子");
 			}
@@ -184,12 +184,12 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	{
 		
 		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
-		InitCamera cameraScript = (InitCamera)(object)mainCamera.GetComponent(typeof(InitCamera));
-		if (cameraScript.LastDropBox==null)
+		CameraController cameraScript = (CameraController)(object)mainCamera.GetComponent(typeof(CameraController));
+		if (cameraScript.lastDropBox==null)
 		{
 			if (this.lastCollisionTag=="Earth")
 			{
-				cameraScript.LastDropBox = this.gameObject;
+				cameraScript.lastDropBox = this.gameObject;
 				this.Success();
 			}
 			else
@@ -287,10 +287,10 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 		}		
 		
 		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
-		InitCamera cameraScript = (InitCamera)(object)mainCamera.GetComponent(typeof(InitCamera));	
-		if (cameraScript.LastDropBox!=null)
+		CameraController cameraScript = (CameraController)(object)mainCamera.GetComponent(typeof(CameraController));	
+		if (cameraScript.lastDropBox!=null)
 		{
-			UnityEngine.GameObject currentDrop = cameraScript.LastDropBox as UnityEngine.GameObject;
+			UnityEngine.GameObject currentDrop = cameraScript.lastDropBox as UnityEngine.GameObject;
 			if (this.transform.position.y<currentDrop.transform.position.y)
 			{
 				Fail();
@@ -363,8 +363,8 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 				
 				UnityEngine.Debug.Log("解锁 self");
 				UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
-				InitCamera cameraScript = (InitCamera)(object)mainCamera.GetComponent(typeof(InitCamera));
-				cameraScript.LastDropBox = this.gameObject;
+				CameraController cameraScript = (CameraController)(object)mainCamera.GetComponent(typeof(CameraController));
+				cameraScript.lastDropBox = this.gameObject;
 			}
 		}
 		 	 
