@@ -140,7 +140,7 @@ public class Game
 			body.constraints = RigidbodyConstraints.FreezeAll;
 			((Collider)box.AddComponent(typeof(Collider))).size = new Vector3(1, 76f / 150, 1);
 			box.AddComponent(typeof(AudioSource));
-			box.AddComponent(typeof(Renderer));
+			((Renderer)box.AddComponent(typeof(Renderer))).material = new Material { name = "MaterialBox" + i };
 			Resources.Register("Prefabs/" + box.name, box);
 		}
 		foreach (string name in new[] { "star01", "heart01", "gold02" })
@@ -191,7 +191,7 @@ public class Game
 		foreach (GameObject box in GameObject.FindGameObjectsWithTag("Box"))
 		{
 			Vector3 p = (box.transform.position - root.transform.position) * (1 / root.transform.localScale.x);
-			lines.Add("box " + box.name + " x " + p.x.ToString("0.#") + " y " + p.y.ToString("0.#"));
+			lines.Add("box " + box.name + " x " + p.x.ToString("0.#") + " y " + p.y.ToString("0.#") + " " + box.renderer?.material?.name);
 		}
 		foreach (GameObject go in Player.SceneObjects)
 		{

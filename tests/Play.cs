@@ -44,8 +44,8 @@ public class Play : IDisposable
 	public void Save(string file, string value) =>
 		File.WriteAllText(Path.Combine(saveDir, file), Common.Encode(value, SystemInfo.deviceUniqueIdentifier.Substring(3, 4)));
 
-	public (string name, float x, float y)[] Boxes => Show().Split('\n').Where(l => l.StartsWith("box ")).Select(l => l.Split(' '))
-		.Select(w => (w[1], float.Parse(w[3]), float.Parse(w[5]))).ToArray();
+	public (string name, float x, float y, string colour)[] Boxes => Show().Split('\n').Where(l => l.StartsWith("box ")).Select(l => l.Split(' '))
+		.Select(w => (w[1], float.Parse(w[3]), float.Parse(w[5]), w[6])).ToArray();
 
 	// Past the launch and the help screens, on the start screen.
 	public void ToStartScreen() => Do("wait 6", "Space", "wait 1", "Space", "wait 1");

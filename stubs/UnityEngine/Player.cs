@@ -93,12 +93,16 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children) Unlist(child.gameObject);
 		}
 
+		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
+
 		// Calls a script's method by name, with the argument if it takes one.
 		internal static void Call(object target, string methodName, object arg)
 		{
-			MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.Where(x => x.Name == methodName && x.GetParameters().Length <= 1)
-				.OrderByDescending(x => x.GetParameters().Length == (arg == null ? 0 : 1)).FirstOrDefault();
+			var key = (target.GetType(), methodName, arg == null);
+			if (!methods.TryGetValue(key, out MethodInfo m))
+				methods[key] = m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+					.Where(x => x.Name == methodName && x.GetParameters().Length <= 1)
+					.OrderByDescending(x => x.GetParameters().Length == (arg == null ? 0 : 1)).FirstOrDefault();
 			if (m == null) return;
 			try
 			{

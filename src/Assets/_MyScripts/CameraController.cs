@@ -1254,6 +1254,7 @@ UpdatePBLabel();
                     balanceResult = 0;
                     RestartGame2();
                     ShowMainMenu();
+                    return;
                 }
             }
 
@@ -1264,6 +1265,7 @@ UpdatePBLabel();
                     balanceResult = 0;
                     RestartGame2();
                     ShowMainMenu();
+                    return;
                 }
             }
 
