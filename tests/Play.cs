@@ -57,7 +57,7 @@ public class Play : IDisposable
 	}
 
 	// Waits for the newest box to swing, drops it where it will be over x, and lets it land.
-	public void DropAt(float x)
+	public void DropAt(float x, string key = "DownArrow")
 	{
 		float previous = float.NaN;
 		for (int frame = 0; frame < 1200; frame++)
@@ -65,7 +65,7 @@ public class Play : IDisposable
 			float now = Boxes.Last().x;
 			if (now != previous && !float.IsNaN(previous) && Math.Abs(2 * now - previous - x) <= 1.2f)
 			{
-				Do("DownArrow", "wait 1.5");
+				Do(key, "wait 1.5");
 				return;
 			}
 			previous = now;

@@ -36,14 +36,14 @@ public class RoundTests
 	{
 		using Play play = new Play();
 		play.StartRound();
-		play.DropAt(-40);
+		play.DropAt(-40, "Space");
 		Assert.Equal(-381, play.Boxes[0].y);
 		Assert.Equal("[1]", play.Seen("FlowNumber0"));
 		play.Do("wait 2");
 		Assert.Equal("3", play.Seen("GetScoreLabel"));
 		Assert.Equal(169, Y("Camera"));
 		Assert.Equal("box__2", play.Boxes.Last().name);
-		play.DropAt(-40);
+		play.DropAt(-40, "10");
 		Assert.Equal(-305, play.Boxes[1].y);
 		Assert.Equal("[2]", play.Seen("FlowNumber0"));
 		Assert.Equal("[accurate]", play.Seen("AmazingSprite01"));

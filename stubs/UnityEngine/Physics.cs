@@ -9,8 +9,6 @@ namespace UnityEngine
 {
 	public enum RigidbodyConstraints
 	{
-		None = 0,
-		FreezePositionX = 2,
 		FreezePositionY = 4,
 		FreezePositionZ = 8,
 		FreezeRotationX = 16,
@@ -19,7 +17,7 @@ namespace UnityEngine
 		FreezeAll = 126,
 	}
 
-	public enum ForceMode { Force = 0, Impulse = 1 }
+	public enum ForceMode { Impulse = 1 }
 
 	public class Rigidbody : Component
 	{
@@ -35,14 +33,12 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public Vector3 center;
 		public Vector3 size = new Vector3(1, 1, 1);
 
 		internal (Vector3 min, Vector3 max) Bounds()
 		{
 			Vector3 half = Vector3.Scale(size, transform.lossyScale) * 0.5f;
-			Vector3 c = transform.position + Vector3.Scale(center, transform.lossyScale);
-			return (c - half, c + half);
+			return (transform.position - half, transform.position + half);
 		}
 	}
 
@@ -63,9 +59,9 @@ namespace UnityEngine
 		public float breakTorque;
 	}
 
-	public enum ConfigurableJointMotion { Locked = 0, Limited = 1, Free = 2 }
+	public enum ConfigurableJointMotion { Locked = 0 }
 
-	public enum JointProjectionMode { None = 0, PositionAndRotation = 1 }
+	public enum JointProjectionMode { PositionAndRotation = 1 }
 
 	public class ConfigurableJoint : Joint
 	{
@@ -87,7 +83,6 @@ namespace UnityEngine
 				if (body == null || body.destroyed || !col.gameObject.activeInHierarchy) continue;
 				if (body.isKinematic || !body.useGravity || (body.constraints & RigidbodyConstraints.FreezePositionY) != 0) continue;
 				body.velocity.y -= 9.81f * dt;
-				if ((body.constraints & RigidbodyConstraints.FreezePositionX) != 0) body.velocity.x = 0;
 				Vector3 move = body.velocity * dt;
 				(Vector3 min, Vector3 max) = col.Bounds();
 				float centerY = (min.y + max.y) / 2;

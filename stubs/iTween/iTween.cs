@@ -10,7 +10,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, spring, easeOutBounce }
+	public enum EaseType { spring, easeOutBounce }
 
 	string kind;
 	Hashtable args;
