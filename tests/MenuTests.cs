@@ -141,6 +141,11 @@ public class MenuTests
 		Assert.Equal("[avatarSex1_2]", play.Seen("LeftAvatarImage"));
 		Assert.Equal("[iconSex2]", play.Seen("LeftSexIcon"));
 		Assert.Equal("史蒂芬·呆萌", play.Seen("UserNameLabel"));
+		play.Save("avatar.txt", "10");
+		play.Launch();
+		play.ToStartScreen();
+		play.Do("UpArrow", "wait 0.5");
+		Assert.Equal("[avatarSex1_6]", play.Seen("BG/AvatarImage"));
 	}
 
 	[Fact]

@@ -1,6 +1,6 @@
 // Stand-in for NGUI's widgets (UIWidget, UISprite, UILabel, UIAtlas, UISpriteAnimation): the
 // values the scripts set and the host shows. A widget is seen when its alpha and the alpha of
-// every widget above it are over 0 (shared/HOST.md).
+// every widget above it are over 0.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's audio: there is no sound device, so a source's clip, loop,
-// volume and playing state are flags that the host shows (shared/HOST.md, 12).
+// volume and playing state are flags that the host shows.
 namespace UnityEngine
 {
 	public class AudioClip : Object

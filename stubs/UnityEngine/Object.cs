@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's object model: Object, GameObject, Component, Transform,
 // Behaviour and MonoBehaviour, with only the members that src/ and host/ call. Written from how
-// they are called and from shared/HOST.md; the frames that drive them are in Player.cs.
+// they are called; the frames that drive them are in Player.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -152,7 +152,7 @@ namespace UnityEngine
 		public Vector3 localPosition { get => local; set => local = value; }
 		public Vector3 localScale { get => scale; set => scale = value; }
 		public Quaternion localRotation { get => rot; set => rot = value; }
-		// Rotation is left out of the position arithmetic (HOST.md).
+		// Rotation is left out of the position arithmetic.
 		public Quaternion rotation { get => rot; set => rot = value; }
 
 		internal Vector3 lossyScale => parentTransform == null ? scale : Vector3.Scale(parentTransform.lossyScale, scale);

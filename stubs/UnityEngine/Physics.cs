@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's physics, in its plainest working form (shared/HOST.md, 10):
+// Stand-in for the Unity engine's physics, in its plainest working form:
 // a Rigidbody that is not kinematic, uses gravity and may move on y falls (world units,
 // g = 9.81); when its collider first touches another collider from above it stops on top, and
 // both objects get OnCollisionEnter(Collision), enabled or not. Joints are plain data.

@@ -1,7 +1,7 @@
 // Stand-in for the Unity player's frame loop and its static services (Time, Input, KeyCode,
 // Application, SystemInfo, Resources, Debug): Start before a script's first Update, Update on
-// enabled scripts of active objects, Invoke, end-of-frame Destroy and the physics step, as
-// shared/HOST.md lists. Player is this stand-in's own entry point for host/.
+// enabled scripts of active objects, Invoke, end-of-frame Destroy and the physics step.
+// Player is this stand-in's own entry point for host/.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -30,6 +30,10 @@ public partial class CameraController : MonoBehaviour
     	if (avatarcontents.Trim() == "6") avatarImgIcon.spriteName = "avatarSex2_2";
     	if (avatarcontents.Trim() == "7") avatarImgIcon.spriteName = "avatarSex2_3";
     	if (avatarcontents.Trim() == "8") avatarImgIcon.spriteName = "avatarSex2_4";
+    	if (avatarcontents.Trim() == "9") avatarImgIcon.spriteName = "avatarSex1_5";
+    	if (avatarcontents.Trim() == "10") avatarImgIcon.spriteName = "avatarSex1_6";
+    	if (avatarcontents.Trim() == "11") avatarImgIcon.spriteName = "avatarSex2_5";
+    	if (avatarcontents.Trim() == "12") avatarImgIcon.spriteName = "avatarSex2_6";
 
     	if (inUserInfo) {
     		inUserInfo = false;
