@@ -268,7 +268,7 @@ public class MenuTests
 	[Fact]
 	public void TheLoginRewardGrowsWithTheDaysPlayedInARow()
 	{
-		foreach ((int days, string gold, string pb, string guide) in new[] { (1, "20", "0", "5"), (2, "50", "0", "5"), (3, "100", "0", "5"), (4, "0", "0", "6"), (5, "0", "10", "5") })
+		foreach ((int days, string gold, string pb, string guide, string heart) in new[] { (1, "20", "0", "5", "5"), (2, "50", "0", "5", "5"), (3, "100", "0", "5", "5"), (4, "0", "0", "6", "5"), (5, "0", "10", "5", "5"), (6, "0", "0", "5", "6") })
 		{
 			using Play play = new Play();
 			play.Do("wait 0.1");
@@ -279,6 +279,7 @@ public class MenuTests
 			Assert.Equal(gold, play.Saved("gold.txt"));
 			Assert.Equal(pb, play.Saved("pandoeb.txt"));
 			Assert.Equal(guide, play.Saved("skillCoordinator.txt"));
+			Assert.Equal(heart, play.Saved("skillHeart.txt"));
 		}
 	}
 

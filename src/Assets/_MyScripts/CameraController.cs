@@ -347,7 +347,7 @@ public partial class CameraController : MonoBehaviour
 						string file1 = Application.persistentDataPath + "/reward/login_" + nowDate + ".txt";
 
 						double d1 = dateToUnixTime(nTime);
-						int num = 1;
+						int num = 7;
 						for(int i = 1; i < 7; i ++)
 						{
 							string file2 = Application.persistentDataPath + "/reward/login_" + unixTimeToDate(d1 - i * 24 * 60 * 60).ToString("yyyyMMdd") + ".txt";

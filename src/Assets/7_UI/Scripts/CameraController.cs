@@ -6,7 +6,7 @@ public partial class CameraController : UnityEngine.MonoBehaviour
 		System.DateTime dt = nowTime;
 		string path = Boo.Lang.Runtime.RuntimeServices.op_Addition( Boo.Lang.Runtime.RuntimeServices.op_Addition( Boo.Lang.Runtime.RuntimeServices.op_Addition( UnityEngine.Application.persistentDataPath, "/reward/login_" ), nowDate ), ".txt" );
 		double unixTime = dateToUnixTime( dt );
-		int missLogin = 1;
+		int missLogin = 7;
 		for (int i = 1; i < 7; i++)
 		{
 			string tempPath = Boo.Lang.Runtime.RuntimeServices.op_Addition( Boo.Lang.Runtime.RuntimeServices.op_Addition( Boo.Lang.Runtime.RuntimeServices.op_Addition( UnityEngine.Application.persistentDataPath, "/reward/login_" ), unixTimeToDate( unixTime - 86400 * i ).ToString( "yyyyMMdd" ) ), ".txt" );

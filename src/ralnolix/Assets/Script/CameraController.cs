@@ -370,6 +370,9 @@ public partial class CameraController : MonoBehaviour
 		{
 			float lastDropBoxPosX = lastDropBox.transform.localPosition.x;
 			armASC.transform.localPosition = new Vector3(lastDropBoxPosX, armASC.transform.localPosition.y, armASC.transform.localPosition.z);
+		}else{
+			inDeleteLastDropBox = false;
+			return;
 		}
 		
 		handASCSprite.spriteName = "ArmHand2";
