@@ -197,11 +197,16 @@ public class RoundTests
 		Assert.True(play.Boxes.Last().y > -305);
 		play.DropAt(0);
 		Assert.Equal(-305, play.Boxes.Last().y);
-		// A restart while the arm is on its way leaves the skill free for the next round.
-		play.Do("wait 4", "LeftArrow", "M", "wait 0.3", "RightArrow", "RightArrow", "RightArrow", "RightArrow", "Space", "wait 3", "Space", "wait 1.5");
-		play.DropAt(0);
+		// A restart before or while the arm goes for the box ends the lift and leaves the skill free for the next round.
+		foreach (string lift in new[] { "0", "1.2" })
+		{
+			play.Do("wait 4", "LeftArrow", "wait " + lift, "M", "wait 0.3", "RightArrow", "RightArrow", "RightArrow", "RightArrow", "Space", "wait 3");
+			Assert.Equal("[ArmHand1]", play.Seen("HandASC"));
+			play.Do("Space", "wait 1.5");
+			play.DropAt(0);
+		}
 		play.Do("wait 4", "LeftArrow", "wait 6");
-		Assert.Equal("2", play.Saved("skillDellast.txt"));
+		Assert.Equal("1", play.Saved("skillDellast.txt"));
 		Assert.Equal("box__1", play.Boxes.Single().name);
 		Assert.True(play.Boxes.Single().y > -381);
 	}

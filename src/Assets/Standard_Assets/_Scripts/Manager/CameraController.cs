@@ -68,6 +68,7 @@ public partial class CameraController : MonoBehaviour {
 		
 		isRecord		= false;
 		isPlayRecord	= false;
+		inDeleteLastDropBox = false;
 		
 		float cameraSpeed = (lastBoxIndex + 1) * 0.12f;
 		if(cameraSpeed < 0.5f)cameraSpeed = 0.5f;
