@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class BoxMove : UnityEngine.MonoBehaviour
@@ -23,7 +22,7 @@ public class BoxMove : UnityEngine.MonoBehaviour
 		{
 			UnityEngine.GameObject[] boxList = UnityEngine.GameObject.FindGameObjectsWithTag("Box");
 			this.BoxIndex = boxList.Length;
-			UnityEngine.Debug.Log(RuntimeServices.Coerce("dangqian : " + boxList.Length, typeof(System.String)));			
+			UnityEngine.Debug.Log("dangqian : " + boxList.Length);			
 			CameraController cameraScript = (CameraController)mainCamera.GetComponent(typeof(CameraController));
 			cameraScript.lastBoxIndex = this.BoxIndex;
 			cameraScript.lastBox = this.gameObject;

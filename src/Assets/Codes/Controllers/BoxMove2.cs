@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class BoxMove2 : UnityEngine.MonoBehaviour
@@ -34,7 +33,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 		{
 			UnityEngine.GameObject[] boxList = UnityEngine.GameObject.FindGameObjectsWithTag("Box");
 			this.BoxIndex = boxList.Length;
-			UnityEngine.Debug.Log(RuntimeServices.Coerce("dangqian : " + boxList.Length, typeof(System.String)));			
+			UnityEngine.Debug.Log("dangqian : " + boxList.Length);			
 
 			cameraScript.lastBoxIndex = this.BoxIndex;
 			cameraScript.lastBox = this.gameObject;
