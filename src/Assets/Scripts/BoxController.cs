@@ -417,7 +417,7 @@ public class BoxController : MonoBehaviour
 			cameraController.ShowCoordinator();
 		}
 		//当手指第一次释放的时候
-		if(Input.GetKeyDown(KeyCode.DownArrow) || Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.JoystickButton0) || Input.GetKeyDown((KeyCode)10))
+		if(Input.GetKeyDown(KeyCode.DownArrow) || Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.JoystickButton0) || Input.GetKeyDown(CameraController.LineFeedKey))
 		if(canControll)//如果手指释放，且当前的筐子可以控制
 		{
 			//隐藏教学动画

@@ -205,8 +205,8 @@ public partial class CameraController : MonoBehaviour
 	public virtual void MessageBox(string message)
 	{
 		inMessageBox = true;
-		((UIWidget)((UISprite)GameObject.Find("MessageBox").GetComponent(typeof(UISprite)))).alpha = 1;
-		((UILabel)((UILabel)GameObject.Find("MessageBoxLabel").GetComponent(typeof(UILabel)))).text = message;
+		((UISprite)GameObject.Find("MessageBox").GetComponent(typeof(UISprite))).alpha = 1;
+		((UILabel)GameObject.Find("MessageBoxLabel").GetComponent(typeof(UILabel))).text = message;
 	}
 	
 	// 记录游戏开始
@@ -292,7 +292,7 @@ public partial class CameraController : MonoBehaviour
 			text = text.Trim();
 			text = Common.Decode(text, this.cryptKey);
 			streamReader.Close();
-			((System.IO.TextReader)streamReader).Dispose();
+			streamReader.Dispose();
 		}
 		catch (System.Exception ex)
 		{
@@ -319,9 +319,9 @@ public partial class CameraController : MonoBehaviour
 			{
 				streamWriter = fileInfo.CreateText();
 			}
-			((System.IO.TextWriter)streamWriter).WriteLine(txt);
+			streamWriter.WriteLine(txt);
 			streamWriter.Close();
-			((System.IO.TextWriter)streamWriter).Dispose();
+			streamWriter.Dispose();
 		}
 		catch (System.Exception ex)
 		{
@@ -342,9 +342,9 @@ public partial class CameraController : MonoBehaviour
 			{
 				streamWriter = fileInfo.AppendText();
 			}
-			((System.IO.TextWriter)streamWriter).WriteLine(Common.Encode(string.Empty, cryptKey));
+			streamWriter.WriteLine(Common.Encode(string.Empty, cryptKey));
 			streamWriter.Close();
-			((System.IO.TextWriter)streamWriter).Dispose();
+			streamWriter.Dispose();
 		}
 		catch (System.Exception ex)
 		{
@@ -367,9 +367,9 @@ public partial class CameraController : MonoBehaviour
 			{
 				streamWriter = fileInfo.AppendText();
 			}
-			((System.IO.TextWriter)streamWriter).WriteLine(contents);
+			streamWriter.WriteLine(contents);
 			streamWriter.Close();
-			((System.IO.TextWriter)streamWriter).Dispose();
+			streamWriter.Dispose();
 		}
 		catch (System.Exception ex)
 		{

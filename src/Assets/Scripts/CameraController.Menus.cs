@@ -180,16 +180,16 @@ public partial class CameraController : MonoBehaviour
     	if (inSetting) {
     		settingContainerBg.alpha = 1f;
     		if (settingContainerIndex == 1) {
-    			((UISprite) musicBtn.GetComponent<UISprite>()).alpha = 1f;
-    			((UISprite) muteBtn.GetComponent<UISprite>()).alpha = 0f;
+    			musicBtn.GetComponent<UISprite>().alpha = 1f;
+    			muteBtn.GetComponent<UISprite>().alpha = 0f;
     			var y = 182;
     			Vector3 v = barbg.localPosition;
     			v.y = y;
     			barbg.localPosition = v;
     		}
     		if (settingContainerIndex == 2) {
-    			((UISprite) musicBtn.GetComponent<UISprite>()).alpha = 0f;
-    			((UISprite) muteBtn.GetComponent<UISprite>()).alpha = 1f;
+    			musicBtn.GetComponent<UISprite>().alpha = 0f;
+    			muteBtn.GetComponent<UISprite>().alpha = 1f;
     			var y = 118;
     			Vector3 v = barbg.localPosition;
     			v.y = y;
@@ -216,95 +216,95 @@ public partial class CameraController : MonoBehaviour
         Transform shopItem02_s0 = GameObject.Find("ShopStep0").transform.FindChild("item02");
         Transform shopItem03_s0 = GameObject.Find("ShopStep0").transform.FindChild("item03");
         Transform shopItem04_s0 = GameObject.Find("ShopStep0").transform.FindChild("item04");
-        ((UISprite) shopItem01_s0.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem02_s0.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem03_s0.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem04_s0.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
+        shopItem01_s0.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem02_s0.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem03_s0.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem04_s0.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
         Transform shopItem01_sr = GameObject.Find("ShopStepRecharge").transform.FindChild("item01");
         Transform shopItem02_sr = GameObject.Find("ShopStepRecharge").transform.FindChild("item02");
         Transform shopItem03_sr = GameObject.Find("ShopStepRecharge").transform.FindChild("item03");
         Transform shopItem04_sr = GameObject.Find("ShopStepRecharge").transform.FindChild("item04");
-        ((UISprite) shopItem01_sr.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem02_sr.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem03_sr.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem04_sr.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
+        shopItem01_sr.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem02_sr.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem03_sr.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem04_sr.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
         Transform shopItem01_sre = GameObject.Find("ShopStepRechargeSub").transform.FindChild("item01");
         Transform shopItem02_sre = GameObject.Find("ShopStepRechargeSub").transform.FindChild("item02");
         Transform shopItem03_sre = GameObject.Find("ShopStepRechargeSub").transform.FindChild("item03");
         Transform shopItem04_sre = GameObject.Find("ShopStepRechargeSub").transform.FindChild("item04");
         Transform shopItem05_sre = GameObject.Find("ShopStepRechargeSub").transform.FindChild("item05");
-        ((UISprite) shopItem01_sre.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem02_sre.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem03_sre.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem04_sre.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem05_sre.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
+        shopItem01_sre.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem02_sre.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem03_sre.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem04_sre.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem05_sre.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
         Transform shopItem01_se = GameObject.Find("ShopStepExchange").transform.FindChild("item01");
         Transform shopItem02_se = GameObject.Find("ShopStepExchange").transform.FindChild("item02");
         Transform shopItem03_se = GameObject.Find("ShopStepExchange").transform.FindChild("item03");
         Transform shopItem04_se = GameObject.Find("ShopStepExchange").transform.FindChild("item04");
         Transform shopItem05_se = GameObject.Find("ShopStepExchange").transform.FindChild("item05");
-        ((UISprite) shopItem01_se.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem02_se.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem03_se.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem04_se.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem05_se.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
+        shopItem01_se.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem02_se.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem03_se.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem04_se.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem05_se.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
 
         Transform shopItem01_ss = GameObject.Find("ShopStepSkill").transform.FindChild("item01");
         Transform shopItem02_ss = GameObject.Find("ShopStepSkill").transform.FindChild("item02");
         Transform shopItem03_ss = GameObject.Find("ShopStepSkill").transform.FindChild("item03");
         Transform shopItem04_ss = GameObject.Find("ShopStepSkill").transform.FindChild("item04");
-        ((UISprite) shopItem01_ss.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem02_ss.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem03_ss.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem04_ss.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
+        shopItem01_ss.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem02_ss.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem03_ss.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem04_ss.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
         Transform shopItem01_sp = GameObject.Find("ShopStepPack").transform.FindChild("item01");
         Transform shopItem02_sp = GameObject.Find("ShopStepPack").transform.FindChild("item02");
         Transform shopItem03_sp = GameObject.Find("ShopStepPack").transform.FindChild("item03");
         Transform shopItem04_sp = GameObject.Find("ShopStepPack").transform.FindChild("item04");
-        ((UISprite) shopItem01_sp.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem02_sp.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem03_sp.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;
-        ((UISprite) shopItem04_sp.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 0f;     	
+        shopItem01_sp.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem02_sp.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem03_sp.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;
+        shopItem04_sp.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 0f;     	
     	UIWidget shopContainerVisible = shopContainer.GetComponent<UIWidget>();
     	if (inShop) {
     		shopContainerVisible.alpha = 1f;
     		if (inShopStep0) {
-    			if (shopStep0Index == 1) ((UISprite) shopItem01_s0.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-				if (shopStep0Index == 2) ((UISprite) shopItem02_s0.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-				if (shopStep0Index == 3) ((UISprite) shopItem03_s0.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-				if (shopStep0Index == 4) ((UISprite) shopItem04_s0.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
+    			if (shopStep0Index == 1) shopItem01_s0.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+				if (shopStep0Index == 2) shopItem02_s0.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+				if (shopStep0Index == 3) shopItem03_s0.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+				if (shopStep0Index == 4) shopItem04_s0.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
     		}
     		if (inShopStepRecharge) {
-    			if (shopStepRechargeIndex == 1) ((UISprite) shopItem01_sr.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-				if (shopStepRechargeIndex == 2) ((UISprite) shopItem02_sr.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-				if (shopStepRechargeIndex == 3) ((UISprite) shopItem03_sr.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-				if (shopStepRechargeIndex == 4) ((UISprite) shopItem04_sr.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
+    			if (shopStepRechargeIndex == 1) shopItem01_sr.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+				if (shopStepRechargeIndex == 2) shopItem02_sr.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+				if (shopStepRechargeIndex == 3) shopItem03_sr.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+				if (shopStepRechargeIndex == 4) shopItem04_sr.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
 			}    		
     		if (inShopStepRechargeSub) {
-    			if (shopStepRechargeSubIndex == 1) ((UISprite) shopItem01_sre.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-				if (shopStepRechargeSubIndex == 2) ((UISprite) shopItem02_sre.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-				if (shopStepRechargeSubIndex == 3) ((UISprite) shopItem03_sre.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-				if (shopStepRechargeSubIndex == 4) ((UISprite) shopItem04_sre.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;   
-				if (shopStepRechargeSubIndex == 5) ((UISprite) shopItem05_sre.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;   			
+    			if (shopStepRechargeSubIndex == 1) shopItem01_sre.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+				if (shopStepRechargeSubIndex == 2) shopItem02_sre.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+				if (shopStepRechargeSubIndex == 3) shopItem03_sre.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+				if (shopStepRechargeSubIndex == 4) shopItem04_sre.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;   
+				if (shopStepRechargeSubIndex == 5) shopItem05_sre.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;   			
     		}   
             if (inShopStepExchange) {
-                if (shopStepExchangeIndex == 1) ((UISprite) shopItem01_se.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-                if (shopStepExchangeIndex == 2) ((UISprite) shopItem02_se.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-                if (shopStepExchangeIndex == 3) ((UISprite) shopItem03_se.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-                if (shopStepExchangeIndex == 4) ((UISprite) shopItem04_se.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;   
-                if (shopStepExchangeIndex == 5) ((UISprite) shopItem05_se.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;             
+                if (shopStepExchangeIndex == 1) shopItem01_se.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+                if (shopStepExchangeIndex == 2) shopItem02_se.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+                if (shopStepExchangeIndex == 3) shopItem03_se.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+                if (shopStepExchangeIndex == 4) shopItem04_se.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;   
+                if (shopStepExchangeIndex == 5) shopItem05_se.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;             
             }  
             if (inShopStepSkill) {
-                if (shopStepSkillIndex == 1) ((UISprite) shopItem01_ss.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-                if (shopStepSkillIndex == 2) ((UISprite) shopItem02_ss.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-                if (shopStepSkillIndex == 3) ((UISprite) shopItem03_ss.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-                if (shopStepSkillIndex == 4) ((UISprite) shopItem04_ss.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;              
+                if (shopStepSkillIndex == 1) shopItem01_ss.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+                if (shopStepSkillIndex == 2) shopItem02_ss.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+                if (shopStepSkillIndex == 3) shopItem03_ss.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+                if (shopStepSkillIndex == 4) shopItem04_ss.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;              
             }  
             if (inShopStepPack) {
-                if (shopStepPackIndex == 1) ((UISprite) shopItem01_sp.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-                if (shopStepPackIndex == 2) ((UISprite) shopItem02_sp.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-                if (shopStepPackIndex == 3) ((UISprite) shopItem03_sp.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;
-                if (shopStepPackIndex == 4) ((UISprite) shopItem04_sp.FindChild("BG").gameObject.GetComponent<UISprite>()).alpha = 1f;             
+                if (shopStepPackIndex == 1) shopItem01_sp.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+                if (shopStepPackIndex == 2) shopItem02_sp.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+                if (shopStepPackIndex == 3) shopItem03_sp.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;
+                if (shopStepPackIndex == 4) shopItem04_sp.FindChild("BG").gameObject.GetComponent<UISprite>().alpha = 1f;             
             }
     	} else shopContainerVisible.alpha = 0f;
 
@@ -329,7 +329,7 @@ public partial class CameraController : MonoBehaviour
     		float duration = 0.2f;
 	    	UISprite maskVisible = this.mask.GetComponent<UISprite>();
 	    	if (maskVisible.alpha == 0f) {
-	    		((UISprite) GameObject.Find("RightUpMenuIcon").GetComponent<UISprite>()).alpha = 0f;
+	    		GameObject.Find("RightUpMenuIcon").GetComponent<UISprite>().alpha = 0f;
 	    		inMainMenuIndex = 6;
 	    		UpdateMainMenuStatus();
 		    	TweenAlpha t = TweenAlpha.Begin(this.mask, duration, 0.5f);
@@ -345,7 +345,7 @@ public partial class CameraController : MonoBehaviour
 		        iTween.MoveTo(this.topUserInfo,iTween.Hash("delay",0.12f,"time", 0.25f,"y",18,"islocal",true,"easeType","easeOutBack"));
 		    }
 		    if (maskVisible.alpha == 0.5f) {
-		    	((UISprite) GameObject.Find("RightUpMenuIcon").GetComponent<UISprite>()).alpha = 1f;
+		    	GameObject.Find("RightUpMenuIcon").GetComponent<UISprite>().alpha = 1f;
 		    	UpdateMainMenuStatus();
 		    	TweenAlpha t = TweenAlpha.Begin(this.mask, duration, 0f);
 		    	t.from = 0.5f;

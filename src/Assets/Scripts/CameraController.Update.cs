@@ -4,7 +4,7 @@ using Array = UnityScript.Lang.Array;
 
 public partial class CameraController : MonoBehaviour
 {
-    private const KeyCode LineFeedKey = (KeyCode)10;
+    public const KeyCode LineFeedKey = (KeyCode)10;
 
     public void Update()
     {

@@ -75,7 +75,7 @@ public class BoxMove : UnityEngine.MonoBehaviour
 	public virtual void CreateNewBox()
 	{
 		UnityEngine.GameObject armHand = UnityEngine.GameObject.Find("HandASC");
-		UISprite armHandSprite = (UISprite)(object)armHand.GetComponent("UISprite");
+		UISprite armHandSprite = (UISprite)armHand.GetComponent("UISprite");
 		armHandSprite.spriteName = "ArmHand1";
 		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
 
@@ -115,7 +115,7 @@ public class BoxMove : UnityEngine.MonoBehaviour
 		if (isDrop)
 		{
 			CheckSuccess();
-			BoxMove boxMove = (BoxMove)(object)this.gameObject.GetComponent(typeof(BoxMove));
+			BoxMove boxMove = (BoxMove)this.gameObject.GetComponent(typeof(BoxMove));
 			boxMove.enabled = false;
 		}
 		else
@@ -131,11 +131,11 @@ public class BoxMove : UnityEngine.MonoBehaviour
 			foreach (UnityEngine.GameObject box2 in boxList)
 			{
 				UnityEngine.Debug.Log(box2);
-				BoxMove boxMove = (BoxMove)(object)box2.GetComponent(typeof(BoxMove));
+				BoxMove boxMove = (BoxMove)box2.GetComponent(typeof(BoxMove));
 				UnityEngine.Debug.Log(boxMove);
 				if (boxMove.BoxIndex == lastBoxIndex)
 				{
-					box2.transform.rigidbody.constraints = (UnityEngine.RigidbodyConstraints)126;
+					box2.transform.rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezeAll;
 					
 					int tempX = 0;					
 					UnityEngine.Quaternion rotation = box2.transform.localRotation;
@@ -159,7 +159,7 @@ public class BoxMove : UnityEngine.MonoBehaviour
 	public virtual void CheckSuccess()
 	{
 		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
-		CameraController cameraScript = (CameraController)(object)mainCamera.GetComponent(typeof(CameraController));
+		CameraController cameraScript = (CameraController)mainCamera.GetComponent(typeof(CameraController));
 		if (cameraScript.lastDropBox==null)
 		{
 			if (this.lastCollisionTag=="Earth")
@@ -174,7 +174,7 @@ public class BoxMove : UnityEngine.MonoBehaviour
 		}
 		else if (this.lastCollisionTag=="Box")
 		{
-			UnityEngine.GameObject currentDrop = cameraScript.lastDropBox as UnityEngine.GameObject;
+			UnityEngine.GameObject currentDrop = cameraScript.lastDropBox;
 			if (this.transform.position.y > currentDrop.transform.position.y)
 			{
 				cameraScript.lastDropBox = this.gameObject;
@@ -201,7 +201,7 @@ public class BoxMove : UnityEngine.MonoBehaviour
 		 	if (canControll)
 		 	{
 				UnityEngine.GameObject armHand = UnityEngine.GameObject.Find("HandASC");
-				UISprite armHandSprite = (UISprite)(object)armHand.GetComponent("UISprite");
+				UISprite armHandSprite = (UISprite)armHand.GetComponent("UISprite");
 				if (armHandSprite.spriteName != "ArmHand2")
 				{
 					this.isHook =  false;
@@ -210,7 +210,7 @@ public class BoxMove : UnityEngine.MonoBehaviour
 				}
 				UnityEngine.GameObject uiRoot = UnityEngine.GameObject.Find("UIRoot");
 				this.gameObject.transform.parent = uiRoot.transform;
-				((UnityEngine.Component)this.transform).rigidbody.constraints = (UnityEngine.RigidbodyConstraints)56;
+				this.transform.rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezePositionZ | UnityEngine.RigidbodyConstraints.FreezeRotationX | UnityEngine.RigidbodyConstraints.FreezeRotationY;
 			}
 		}
 		
@@ -227,10 +227,10 @@ public class BoxMove : UnityEngine.MonoBehaviour
 		}		
 		
 		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
-		CameraController cameraScript = (CameraController)(object)mainCamera.GetComponent(typeof(CameraController));	
+		CameraController cameraScript = (CameraController)mainCamera.GetComponent(typeof(CameraController));	
 		if (cameraScript.lastDropBox!=null)
 		{
-			UnityEngine.GameObject currentDrop = cameraScript.lastDropBox as UnityEngine.GameObject;
+			UnityEngine.GameObject currentDrop = cameraScript.lastDropBox;
 			if (this.transform.position.y<currentDrop.transform.position.y)
 			{
 				Fail();
@@ -250,7 +250,7 @@ public class BoxMove : UnityEngine.MonoBehaviour
 	
 	public virtual void OnCollisionEnter(UnityEngine.Collision collisionInfo)
 	{
-		BoxMove boxMove = (BoxMove)(object)this.gameObject.GetComponent(typeof(BoxMove));
+		BoxMove boxMove = (BoxMove)this.gameObject.GetComponent(typeof(BoxMove));
 		if(!(boxMove.enabled))
 		{
 			return;
@@ -275,7 +275,7 @@ public class BoxMove : UnityEngine.MonoBehaviour
 	{
 		this.isFail = true;
 		UnityEngine.Debug.Log("Fail!!");
-		BoxMove boxMove = (BoxMove)(object)this.gameObject.GetComponent(typeof(BoxMove));
+		BoxMove boxMove = (BoxMove)this.gameObject.GetComponent(typeof(BoxMove));
 		boxMove.enabled = false;		
 	}
 	

@@ -28,7 +28,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	public virtual void Start()
 	{
 		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");	
-		CameraController cameraScript = (CameraController)(object)mainCamera.GetComponent(typeof(CameraController));
+		CameraController cameraScript = (CameraController)mainCamera.GetComponent(typeof(CameraController));
 		if (BoxIndex==0)
 		{
 			UnityEngine.GameObject[] boxList = UnityEngine.GameObject.FindGameObjectsWithTag("Box");
@@ -107,7 +107,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	public virtual void CreateNewBox()
 	{
 		UnityEngine.GameObject armHand = UnityEngine.GameObject.Find("HandASC");
-		UISprite armHandSprite = (UISprite)(object)armHand.GetComponent("UISprite");
+		UISprite armHandSprite = (UISprite)armHand.GetComponent("UISprite");
 		armHandSprite.spriteName = "ArmHand1";
 		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
 
@@ -145,11 +145,11 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 			UnityEngine.GameObject[] boxList = UnityEngine.GameObject.FindGameObjectsWithTag("Box");
 			foreach (UnityEngine.GameObject box2 in boxList)
 			{
-				BoxMove2 boxMove = (BoxMove2)(object)box2.GetComponent(typeof(BoxMove2));
+				BoxMove2 boxMove = (BoxMove2)box2.GetComponent(typeof(BoxMove2));
 				if (boxMove.BoxIndex == lastBoxIndex)
 				{
 					UnityEngine.Debug.Log("lock box!!!!!!!!");
-					box2.transform.rigidbody.constraints = (UnityEngine.RigidbodyConstraints)126;
+					box2.transform.rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezeAll;
 				}
 			}
 		}
@@ -167,7 +167,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 		if (isDrop)
 		{
 			CheckSuccess();
-			BoxMove2 boxMove = (BoxMove2)(object)this.gameObject.GetComponent(typeof(BoxMove2));
+			BoxMove2 boxMove = (BoxMove2)this.gameObject.GetComponent(typeof(BoxMove2));
 			boxMove.enabled = false;
 	 
 		}
@@ -183,7 +183,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	{
 		
 		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
-		CameraController cameraScript = (CameraController)(object)mainCamera.GetComponent(typeof(CameraController));
+		CameraController cameraScript = (CameraController)mainCamera.GetComponent(typeof(CameraController));
 		if (cameraScript.lastDropBox==null)
 		{
 			if (this.lastCollisionTag=="Earth")
@@ -231,7 +231,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 				UnityEngine.Debug.Log("add earth joint");
 				UnityEngine.GameObject main = UnityEngine.GameObject.Find("EarthMain");
 				UnityEngine.FixedJoint fixedJoint = null;
-				fixedJoint = (UnityEngine.FixedJoint)(object)this.gameObject.AddComponent(typeof(UnityEngine.FixedJoint));
+				fixedJoint = (UnityEngine.FixedJoint)this.gameObject.AddComponent(typeof(UnityEngine.FixedJoint));
 				fixedJoint.connectedBody = main.rigidbody;
 				fixedJoint.enableCollision = true;
 				fixedJoint.breakForce = 7.1f;
@@ -242,7 +242,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 			{
 				UnityEngine.Debug.Log("add joint");
 				UnityEngine.FixedJoint fixedJoint = null;
-				fixedJoint = (UnityEngine.FixedJoint)(object)this.gameObject.AddComponent(typeof(UnityEngine.FixedJoint));
+				fixedJoint = (UnityEngine.FixedJoint)this.gameObject.AddComponent(typeof(UnityEngine.FixedJoint));
 				fixedJoint.connectedBody = lastCollisionObject.rigidbody;
 				fixedJoint.enableCollision = true;
 				
@@ -260,7 +260,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 		 	if (canControll)
 		 	{
 				UnityEngine.GameObject armHand = UnityEngine.GameObject.Find("HandASC");
-				UISprite armHandSprite = (UISprite)(object)armHand.GetComponent("UISprite");
+				UISprite armHandSprite = (UISprite)armHand.GetComponent("UISprite");
 				if (armHandSprite.spriteName != "ArmHand2")
 				{
 					this.isHook =  false;
@@ -269,7 +269,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 				}
 				UnityEngine.GameObject uiRoot = UnityEngine.GameObject.Find("UIRoot");
 				this.gameObject.transform.parent = uiRoot.transform;
-				((UnityEngine.Component)this.transform).rigidbody.constraints = (UnityEngine.RigidbodyConstraints)56;
+				this.transform.rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezePositionZ | UnityEngine.RigidbodyConstraints.FreezeRotationX | UnityEngine.RigidbodyConstraints.FreezeRotationY;
 			}
 		}
 		
@@ -286,10 +286,10 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 		}		
 		
 		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
-		CameraController cameraScript = (CameraController)(object)mainCamera.GetComponent(typeof(CameraController));	
+		CameraController cameraScript = (CameraController)mainCamera.GetComponent(typeof(CameraController));	
 		if (cameraScript.lastDropBox!=null)
 		{
-			UnityEngine.GameObject currentDrop = cameraScript.lastDropBox as UnityEngine.GameObject;
+			UnityEngine.GameObject currentDrop = cameraScript.lastDropBox;
 			if (this.transform.position.y<currentDrop.transform.position.y)
 			{
 				Fail();
@@ -336,7 +336,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	
 	public virtual void OnCollisionEnter(UnityEngine.Collision collisionInfo)
 	{
-		BoxMove2 boxMove = (BoxMove2)(object)this.gameObject.GetComponent(typeof(BoxMove2));
+		BoxMove2 boxMove = (BoxMove2)this.gameObject.GetComponent(typeof(BoxMove2));
 		if(!(boxMove.enabled))
 		{
 			return;
@@ -353,16 +353,16 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 		if (collisionInfo.collider.gameObject.tag=="Box")
 		{
 			int lastBoxIndex = BoxIndex - 2;
-			BoxMove2 boxMove2 = (BoxMove2)(object)collisionInfo.collider.gameObject.GetComponent(typeof(BoxMove2));
+			BoxMove2 boxMove2 = (BoxMove2)collisionInfo.collider.gameObject.GetComponent(typeof(BoxMove2));
 			if (boxMove2.BoxIndex > lastBoxIndex)
 			{
-				this.gameObject.rigidbody.constraints = (UnityEngine.RigidbodyConstraints)56;
-				collisionInfo.collider.gameObject.rigidbody.constraints = (UnityEngine.RigidbodyConstraints)56;
+				this.gameObject.rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezePositionZ | UnityEngine.RigidbodyConstraints.FreezeRotationX | UnityEngine.RigidbodyConstraints.FreezeRotationY;
+				collisionInfo.collider.gameObject.rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezePositionZ | UnityEngine.RigidbodyConstraints.FreezeRotationX | UnityEngine.RigidbodyConstraints.FreezeRotationY;
 				UnityEngine.Debug.Log("解锁 " + collisionInfo.collider.gameObject.name);
 				
 				UnityEngine.Debug.Log("解锁 self");
 				UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
-				CameraController cameraScript = (CameraController)(object)mainCamera.GetComponent(typeof(CameraController));
+				CameraController cameraScript = (CameraController)mainCamera.GetComponent(typeof(CameraController));
 				cameraScript.lastDropBox = this.gameObject;
 			}
 		}
@@ -379,7 +379,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	{
 		this.isFail = true;
 		UnityEngine.Debug.Log("Fail!!");
-		BoxMove2 boxMove = (BoxMove2)(object)this.gameObject.GetComponent(typeof(BoxMove2));
+		BoxMove2 boxMove = (BoxMove2)this.gameObject.GetComponent(typeof(BoxMove2));
 		boxMove.enabled = false;	
 		
 		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
