@@ -10,30 +10,30 @@ public class BirdMove : MonoBehaviour
 
 	public virtual void BirdMoveEnd()
 	{
-		float MinDelay = 1.5f;
-		float MaxDelay = 3.5f;
-		int fDelay;
+		float minDelay = 1.5f;
+		float maxDelay = 3.5f;
+		int delay;
 
-		float fStartPos = -780;
+		float startPosX = -780;
 		Vector3 vPos = this.gameObject.transform.localPosition;
 		
-		vPos.x = fStartPos;
+		vPos.x = startPosX;
 		
 		this.gameObject.transform.localPosition = vPos;
 		
-		fDelay = (int)(Random.value * 10);
-		fDelay /= 2;
+		delay = (int)(Random.value * 10);
+		delay /= 2;
 
-		if(fDelay == 0)
-			fDelay = (int)MinDelay;
+		if(delay == 0)
+			delay = (int)minDelay;
 
-		if(fDelay >= 4)
-			fDelay = (int)MaxDelay;
+		if(delay >= 4)
+			delay = (int)maxDelay;
 
-		fDelay += 2;
+		delay += 2;
 		
 		iTween.MoveTo(	this.gameObject,
-						iTween.Hash("delay", fDelay, "time", 15, "x", 750, "islocal", true, "easeType", "linear", "oncomplete", "BirdMoveEnd", "oncompletetarget", this.gameObject));
+						iTween.Hash("delay", delay, "time", 15, "x", 750, "islocal", true, "easeType", "linear", "oncomplete", "BirdMoveEnd", "oncompletetarget", this.gameObject));
 	}
 
 	public virtual void Update()

@@ -234,7 +234,7 @@ public class BoxController : MonoBehaviour
 		}else{
 			if(randBox==17)
 			{
-				bool checkDoule = false;
+				bool checkDouble = false;
 				for(int i=boxIndex;i>boxIndex-10;--i)
 				{
 					string checkName = "box__"+i;
@@ -243,13 +243,13 @@ public class BoxController : MonoBehaviour
 						BoxController checkScript = GameObject.Find(checkName).GetComponent(typeof(BoxController)) as BoxController;
 						if(checkScript.boxTypeIndex==17)//该箱子被检测出是硬箱子
 						{
-							checkDoule = true;
+							checkDouble = true;
 							break;
 						}
 					}else
-						checkDoule = true;
+						checkDouble = true;
 				}
-				if(checkDoule)
+				if(checkDouble)
 					randBox = UnityEngine.Random.Range(8,16);
 			}
 		}
@@ -1054,8 +1054,8 @@ public class BoxController : MonoBehaviour
 		usedNum+=num;
 		cameraController.WriteTXTFile(toPath,usedNum+"");
 
-		AudioClip bicclip =  Resources.Load("Sound/getHeart") as AudioClip;
-		cameraController.audioSource1.clip = bicclip;
+		AudioClip heartClip =  Resources.Load("Sound/getHeart") as AudioClip;
+		cameraController.audioSource1.clip = heartClip;
 		cameraController.audioSource1.Play();
 		
 		cameraController.UpdateSkillHeart();
@@ -1128,10 +1128,10 @@ public class BoxController : MonoBehaviour
 
 			//设定路径
 			Vector3[] goldMovePath = new Vector3[3];
-			Vector3 goldos1 = new Vector3(this.transform.localPosition.x+rand1,this.transform.localPosition.y+rand2,200);
+			Vector3 goldPos1 = new Vector3(this.transform.localPosition.x+rand1,this.transform.localPosition.y+rand2,200);
 			Vector3 goldPos2 = new Vector3(this.transform.localPosition.x-rand3,this.transform.localPosition.y+rand4,200);
 			Vector3 goldPos3 = new Vector3(-405-rand5,mainCamera.transform.localPosition.y+topY,200);
-			goldMovePath[0] = goldos1;
+			goldMovePath[0] = goldPos1;
 			goldMovePath[1] = goldPos2;
 			goldMovePath[2] = goldPos3;
 
@@ -1199,7 +1199,7 @@ public class BoxController : MonoBehaviour
 		}
 		UISprite curCol = boomSmoke.GetComponent(typeof(UISprite)) as UISprite;
 		UISpriteAnimation curAni = boomSmoke.GetComponent(typeof(UISpriteAnimation)) as UISpriteAnimation;
-		AudioClip bicclip =  Resources.Load("Sound/boom2") as AudioClip;
+		AudioClip boomClip =  Resources.Load("Sound/boom2") as AudioClip;
 		
 		//任意色箱子变为上一个箱子的颜色
 		if(boxTypeIndex==7 && previousBox!=null)
@@ -1220,7 +1220,7 @@ public class BoxController : MonoBehaviour
 			curAni.framesPerSecond = 15;
 			curAni.loop = false;
 
-			cameraController.audioSource1.clip = bicclip;
+			cameraController.audioSource1.clip = boomClip;
 			cameraController.audioSource1.Play();
 
 			Invoke("HideBoomSmoke",0.5f);
@@ -1250,7 +1250,7 @@ public class BoxController : MonoBehaviour
 			curAni.framesPerSecond = 15;
 			curAni.loop = false;
 
-			cameraController.audioSource1.clip = bicclip;
+			cameraController.audioSource1.clip = boomClip;
 			cameraController.audioSource1.Play();
 
 			Invoke("HideBoomSmoke",0.5f);
@@ -1674,19 +1674,19 @@ public class BoxController : MonoBehaviour
 		UISprite sscoreLabel00 = GameObject.Find("FlowNumber00").GetComponent(typeof(UISprite)) as UISprite;
 		UISprite sscoreLabel0 = GameObject.Find("FlowNumber0").GetComponent(typeof(UISprite)) as UISprite;
 		
-		GameObject fscoreLabel000 = GameObject.Find("FailFlowNumber000");
-		GameObject fscoreLabel00 = GameObject.Find("FailFlowNumber00");
-		GameObject fscoreLabel0 = GameObject.Find("FailFlowNumber0");
-		UISprite fsscoreLabel000 = GameObject.Find("FailFlowNumber000").GetComponent(typeof(UISprite)) as UISprite;
-		UISprite fsscoreLabel00 = GameObject.Find("FailFlowNumber00").GetComponent(typeof(UISprite)) as UISprite;
-		UISprite fsscoreLabel0 = GameObject.Find("FailFlowNumber0").GetComponent(typeof(UISprite)) as UISprite;
+		GameObject failLabel000 = GameObject.Find("FailFlowNumber000");
+		GameObject failLabel00 = GameObject.Find("FailFlowNumber00");
+		GameObject failLabel0 = GameObject.Find("FailFlowNumber0");
+		UISprite failSprite000 = GameObject.Find("FailFlowNumber000").GetComponent(typeof(UISprite)) as UISprite;
+		UISprite failSprite00 = GameObject.Find("FailFlowNumber00").GetComponent(typeof(UISprite)) as UISprite;
+		UISprite failSprite0 = GameObject.Find("FailFlowNumber0").GetComponent(typeof(UISprite)) as UISprite;
 		
-		GameObject sscscoreLabel000 = GameObject.Find("SuccessFlowNumber000");
-		GameObject sscscoreLabel00 = GameObject.Find("SuccessFlowNumber00");
-		GameObject sscscoreLabel0 = GameObject.Find("SuccessFlowNumber0");
-		UISprite ssscscoreLabel000 = GameObject.Find("SuccessFlowNumber000").GetComponent(typeof(UISprite)) as UISprite;
-		UISprite ssscscoreLabel00 = GameObject.Find("SuccessFlowNumber00").GetComponent(typeof(UISprite)) as UISprite;
-		UISprite ssscscoreLabel0 = GameObject.Find("SuccessFlowNumber0").GetComponent(typeof(UISprite)) as UISprite;
+		GameObject successLabel000 = GameObject.Find("SuccessFlowNumber000");
+		GameObject successLabel00 = GameObject.Find("SuccessFlowNumber00");
+		GameObject successLabel0 = GameObject.Find("SuccessFlowNumber0");
+		UISprite successSprite000 = GameObject.Find("SuccessFlowNumber000").GetComponent(typeof(UISprite)) as UISprite;
+		UISprite successSprite00 = GameObject.Find("SuccessFlowNumber00").GetComponent(typeof(UISprite)) as UISprite;
+		UISprite successSprite0 = GameObject.Find("SuccessFlowNumber0").GetComponent(typeof(UISprite)) as UISprite;
 		
 		if(boxIndex<100){
 			sscoreLabel000.alpha = 0;
@@ -1718,39 +1718,39 @@ public class BoxController : MonoBehaviour
 		if(sscoreLabel0.spriteName != num3)
 		{
 			sscoreLabel0.spriteName = num3;
-			int newX = 50;
-			scoreLabel0.transform.localPosition = new Vector3(scoreLabel0.transform.localPosition.x,newX,scoreLabel0.transform.localPosition.z);
+			int newY = 50;
+			scoreLabel0.transform.localPosition = new Vector3(scoreLabel0.transform.localPosition.x,newY,scoreLabel0.transform.localPosition.z);
 			iTween.MoveTo(scoreLabel0, iTween.Hash("delay",(float)0,"time",0.3f,"y",0,"islocal",true,"easeType","spring"));
 		};
 		if(sscoreLabel00.spriteName != num2)
 		{
 			sscoreLabel00.spriteName = num2;
-			int newX = 60;
-			scoreLabel00.transform.localPosition = new Vector3(scoreLabel00.transform.localPosition.x,newX,scoreLabel00.transform.localPosition.z);
+			int newY = 60;
+			scoreLabel00.transform.localPosition = new Vector3(scoreLabel00.transform.localPosition.x,newY,scoreLabel00.transform.localPosition.z);
 			iTween.MoveTo(scoreLabel00, iTween.Hash("delay",(float)0,"time",0.3f,"y",10,"islocal",true,"easeType","spring"));
 		};
 		if(sscoreLabel000.spriteName != num1)
 		{
 			sscoreLabel000.spriteName = num1;
-			int newX = 70;
-			scoreLabel000.transform.localPosition = new Vector3(scoreLabel000.transform.localPosition.x,newX,scoreLabel000.transform.localPosition.z);
+			int newY = 70;
+			scoreLabel000.transform.localPosition = new Vector3(scoreLabel000.transform.localPosition.x,newY,scoreLabel000.transform.localPosition.z);
 			iTween.MoveTo(scoreLabel000, iTween.Hash("delay",(float)0,"time",0.3f,"y",20,"islocal",true,"easeType","spring"));
 		};
 		
-		fsscoreLabel000.spriteName = sscoreLabel000.spriteName;
-		fsscoreLabel000.alpha = sscoreLabel000.alpha;
-		ssscscoreLabel000.spriteName = sscoreLabel000.spriteName;
-		ssscscoreLabel000.alpha = sscoreLabel000.alpha;
+		failSprite000.spriteName = sscoreLabel000.spriteName;
+		failSprite000.alpha = sscoreLabel000.alpha;
+		successSprite000.spriteName = sscoreLabel000.spriteName;
+		successSprite000.alpha = sscoreLabel000.alpha;
 		
-		fsscoreLabel00.spriteName = sscoreLabel00.spriteName;
-		fsscoreLabel00.alpha = sscoreLabel00.alpha;
-		ssscscoreLabel00.spriteName = sscoreLabel00.spriteName;
-		ssscscoreLabel00.alpha = sscoreLabel00.alpha;
+		failSprite00.spriteName = sscoreLabel00.spriteName;
+		failSprite00.alpha = sscoreLabel00.alpha;
+		successSprite00.spriteName = sscoreLabel00.spriteName;
+		successSprite00.alpha = sscoreLabel00.alpha;
 		
-		fsscoreLabel0.spriteName = sscoreLabel0.spriteName;
-		fsscoreLabel0.alpha = sscoreLabel0.alpha;
-		ssscscoreLabel0.spriteName = sscoreLabel0.spriteName;
-		ssscscoreLabel0.alpha = sscoreLabel0.alpha;
+		failSprite0.spriteName = sscoreLabel0.spriteName;
+		failSprite0.alpha = sscoreLabel0.alpha;
+		successSprite0.spriteName = sscoreLabel0.spriteName;
+		successSprite0.alpha = sscoreLabel0.alpha;
 	}
 	
 	public void Fail()//失败废弃对象方法

@@ -59,20 +59,20 @@ public partial class CameraController  : MonoBehaviour
 			
 			
 			// UI.
-			UILabel falseScoreLabel = GameObject.Find("FailGetStarLabel").GetComponent(typeof(UILabel)) as UILabel;
-			UILabel falseGoldLabel = GameObject.Find("FailGetGoldLabel").GetComponent(typeof(UILabel)) as UILabel;
+			UILabel failScoreLabel = GameObject.Find("FailGetStarLabel").GetComponent(typeof(UILabel)) as UILabel;
+			UILabel failGoldLabel = GameObject.Find("FailGetGoldLabel").GetComponent(typeof(UILabel)) as UILabel;
 			
-			falseScoreLabel.text = getScore+"";
-			falseGoldLabel.text = getGold+"";
+			failScoreLabel.text = getScore+"";
+			failGoldLabel.text = getGold+"";
 			
-			UILabel trueScoreLabel = GameObject.Find("SuccessGetStarLabel").GetComponent(typeof(UILabel)) as UILabel;
-			UILabel trueGoldLabel = GameObject.Find("SuccessGetGoldLabel").GetComponent(typeof(UILabel)) as UILabel;
+			UILabel successScoreLabel = GameObject.Find("SuccessGetStarLabel").GetComponent(typeof(UILabel)) as UILabel;
+			UILabel successGoldLabel = GameObject.Find("SuccessGetGoldLabel").GetComponent(typeof(UILabel)) as UILabel;
 			
-			trueScoreLabel.text = getScore+"";
-			trueGoldLabel.text = getGold+"";
+			successScoreLabel.text = getScore+"";
+			successGoldLabel.text = getGold+"";
 			
 
-			float socore;
+			float posX;
 			GameObject obj;
 			int count;
 			
@@ -99,20 +99,20 @@ public partial class CameraController  : MonoBehaviour
 				
 				if (count == 3)
 				{
-					socore = 0;
-					obj.transform.localPosition = new Vector3(socore, obj.transform.localPosition.y, obj.transform.localPosition.z);
+					posX = 0;
+					obj.transform.localPosition = new Vector3(posX, obj.transform.localPosition.y, obj.transform.localPosition.z);
 				}
 				
 				if (count == 2)
 				{
-					socore = -75f/2;
-					obj.transform.localPosition = new Vector3(socore, obj.transform.localPosition.y, obj.transform.localPosition.z);
+					posX = -75f/2;
+					obj.transform.localPosition = new Vector3(posX, obj.transform.localPosition.y, obj.transform.localPosition.z);
 				}
 				
 				if (count == 1)
 				{
-					socore = -(75);
-					obj.transform.localPosition = new Vector3(socore, obj.transform.localPosition.y, obj.transform.localPosition.z);
+					posX = -(75);
+					obj.transform.localPosition = new Vector3(posX, obj.transform.localPosition.y, obj.transform.localPosition.z);
 				}
 					
 			}
@@ -137,20 +137,20 @@ public partial class CameraController  : MonoBehaviour
 				
 				if (count == 3)
 				{
-					socore = 0;
-					obj.transform.localPosition = new Vector3(socore, obj.transform.localPosition.y, obj.transform.localPosition.z);
+					posX = 0;
+					obj.transform.localPosition = new Vector3(posX, obj.transform.localPosition.y, obj.transform.localPosition.z);
 				}
 				
 				if (count == 2)
 				{
-					socore = -75f/2;
-					obj.transform.localPosition = new Vector3(socore, obj.transform.localPosition.y, obj.transform.localPosition.z);
+					posX = -75f/2;
+					obj.transform.localPosition = new Vector3(posX, obj.transform.localPosition.y, obj.transform.localPosition.z);
 				}
 				
 				if (count == 1)
 				{
-					socore = -(75);
-					obj.transform.localPosition = new Vector3(socore, obj.transform.localPosition.y, obj.transform.localPosition.z);
+					posX = -(75);
+					obj.transform.localPosition = new Vector3(posX, obj.transform.localPosition.y, obj.transform.localPosition.z);
 				}
 			}
 			
@@ -198,8 +198,8 @@ public partial class CameraController  : MonoBehaviour
 		UILabel userInfoGold = userInfoGroup.transform.Find("UserInfo/GoldLabel").gameObject.GetComponent(typeof(UILabel)) as UILabel;
 		userInfoGold.text = cStr;
 		
-		UILabel userInfoGame = userInfoContainer.transform.Find("BG/GoldNumLabel").gameObject.GetComponent(typeof(UILabel)) as UILabel;
-		userInfoGame.text = cStr;
+		UILabel userInfoContainerGold = userInfoContainer.transform.Find("BG/GoldNumLabel").gameObject.GetComponent(typeof(UILabel)) as UILabel;
+		userInfoContainerGold.text = cStr;
 	}
 	
 	public virtual  void  UpdatePBLabel ()
@@ -227,24 +227,24 @@ public partial class CameraController  : MonoBehaviour
 	{
 		string mPath = Application.persistentDataPath +"/skillCoordinator.txt";
 		string cStr = ReadTXTFile(mPath).Trim();
-		UILabel rightAnyBox = rightContainer.transform.Find("RightCoordinator/Label").gameObject.GetComponent(typeof(UILabel)) as UILabel;
-		rightAnyBox.text = cStr;
+		UILabel rightCoordinator = rightContainer.transform.Find("RightCoordinator/Label").gameObject.GetComponent(typeof(UILabel)) as UILabel;
+		rightCoordinator.text = cStr;
 	}
 	
 	public virtual  void  UpdateSkillDellast ()
 	{
 		string mPath = Application.persistentDataPath +"/skillDellast.txt";
 		string cStr = ReadTXTFile(mPath).Trim();
-		UILabel rightAnyBox = rightContainer.transform.Find("RightDellast/Label").gameObject.GetComponent(typeof(UILabel)) as UILabel;
-		rightAnyBox.text = cStr;
+		UILabel rightDellast = rightContainer.transform.Find("RightDellast/Label").gameObject.GetComponent(typeof(UILabel)) as UILabel;
+		rightDellast.text = cStr;
 	}
 	
 	public virtual  void  UpdateSkillHeart ()
 	{
 		string mPath = Application.persistentDataPath +"/skillHeart.txt";
 		string cStr = ReadTXTFile(mPath).Trim();
-		UILabel rightAnyBox = rightContainer.transform.Find("RightHeart/Label").gameObject.GetComponent(typeof(UILabel)) as UILabel;
-		rightAnyBox.text = cStr;
+		UILabel rightHeart = rightContainer.transform.Find("RightHeart/Label").gameObject.GetComponent(typeof(UILabel)) as UILabel;
+		rightHeart.text = cStr;
 	}
 	
 	public virtual  void  GameOver ( GameObject obj  )

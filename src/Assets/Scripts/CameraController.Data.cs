@@ -378,16 +378,16 @@ public partial class CameraController : MonoBehaviour
 	
 	public virtual void InitData()
 	{
-		string palacgeName = Application.persistentDataPath + "/pandoeb.txt";
-		System.IO.FileInfo fileInfo = new System.IO.FileInfo(palacgeName);
+		string pbName = Application.persistentDataPath + "/pandoeb.txt";
+		System.IO.FileInfo fileInfo = new System.IO.FileInfo(pbName);
 		if(!fileInfo.Exists)
-			CreateNewFile(palacgeName,"0");
+			CreateNewFile(pbName,"0");
 		
-		string packageName = ReadTXTFile(palacgeName);
-		if(packageName==string.Empty)
+		string pb = ReadTXTFile(pbName);
+		if(pb==string.Empty)
 		{
-			packageName = "0";
-			WriteTXTFile(palacgeName,"0");	
+			pb = "0";
+			WriteTXTFile(pbName,"0");	
 		}
 		
 		string roundName = Application.persistentDataPath + "/round.txt";

@@ -46,10 +46,10 @@ public partial class CameraController : MonoBehaviour {
 		showHeightFlow = false;
 		
 		iTween.Stop(armASC);
-		GameObject[] boxs = GameObject.FindGameObjectsWithTag("Box");  
-		foreach (GameObject ua in boxs) {
-			ua.active = false;
-			Destroy(ua,5);
+		GameObject[] boxes = GameObject.FindGameObjectsWithTag("Box");  
+		foreach (GameObject box in boxes) {
+			box.active = false;
+			Destroy(box,5);
 		}
 		currentStep 	= "None";
 		canControl 		= false;
@@ -130,10 +130,10 @@ public partial class CameraController : MonoBehaviour {
 		showHeightFlow = false;
 		
 		iTween.Stop(armASC);
-		GameObject[] boxs = GameObject.FindGameObjectsWithTag("Box");  
-		foreach (GameObject ua in boxs) {
-			ua.active = false;
-			Destroy(ua,5);
+		GameObject[] boxes = GameObject.FindGameObjectsWithTag("Box");  
+		foreach (GameObject box in boxes) {
+			box.active = false;
+			Destroy(box,5);
 		}
 		currentStep 	= "None";
 		canControl 		= false;

@@ -9,8 +9,8 @@ public virtual void HideLogoEndAndGameStart()
     canControl= true ;
     handASCSprite .spriteName = "ArmHand1" ;
     GameObject[] boxArray=     GameObject.FindGameObjectsWithTag ("Box");
-    foreach (GameObject ua in boxArray) {
-        ua.active=false;
+    foreach (GameObject box in boxArray) {
+        box.active=false;
     }      
     showCoordinator= true ;
     lastShowCoordinatorIndex = 1;
@@ -42,14 +42,14 @@ public virtual void ShowCoordinator()
     if (isFirstCoordinator==false) {
                        
         var skillCoordinatorFile = Application .persistentDataPath+ "/skillCoordinator.txt";
-        var coordinatorSharesyring= ReadTXTFile(skillCoordinatorFile).Trim();
+        var skillCoordinatorStr= ReadTXTFile(skillCoordinatorFile).Trim();
         
-        var c = UnityScript.Lang.UnityBuiltins.parseInt(coordinatorSharesyring);
+        var c = UnityScript.Lang.UnityBuiltins.parseInt(skillCoordinatorStr);
        
                          
         if (c<=0) {
-            var shareNotEnoughClip= Resources.Load("Sound/error")as AudioClip;
-            audioSource1 .clip= shareNotEnoughClip;
+            var errorClip= Resources.Load("Sound/error")as AudioClip;
+            audioSource1 .clip= errorClip;
             audioSource1 .Play();
         } else {
                           
@@ -57,8 +57,8 @@ public virtual void ShowCoordinator()
             WriteTXTFile(skillCoordinatorFile, (c+""));
             UpdateSkillCoordinator();
             
-            var shareClip= Resources.Load("Sound/coorShow")as AudioClip;
-            audioSource1 .clip= shareClip;
+            var coorShowClip= Resources.Load("Sound/coorShow")as AudioClip;
+            audioSource1 .clip= coorShowClip;
             audioSource1 .Play();
             var Fading= 1.2f;
             var t= TweenAlpha.Begin(coordinator2 , Fading, 1);
@@ -200,8 +200,8 @@ public virtual void UpdateManStatus()
         
         
     var manIndexStr= inManIndex+"/3";
-    var labelComponet= (GameObject .Find("PageLabel").GetComponent(typeof(UILabel )) as UILabel );
-    labelComponet.text= manIndexStr;
+    var pageLabel= (GameObject .Find("PageLabel").GetComponent(typeof(UILabel )) as UILabel );
+    pageLabel.text= manIndexStr;
                 
 }
 

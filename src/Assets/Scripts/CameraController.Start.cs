@@ -413,7 +413,7 @@ public partial class CameraController : MonoBehaviour
 		
 		if(previousDropBox != null)
 		{
-			float waterAndSlyPosY = 0;
+			float waterAndSkyPosY = 0;
 			float boatFramPosY = 0;
 			float mtLeftPosY = 0;
 			
@@ -425,13 +425,13 @@ public partial class CameraController : MonoBehaviour
 											  "islocal", true,  
 											  "easeType", "linear"));
 			
-			waterAndSlyPosY = targetPosY2/1.3f;
+			waterAndSkyPosY = targetPosY2/1.3f;
 			if(lastBoxIndex-1 >= 260)
-				waterAndSlyPosY = targetPosY2;
+				waterAndSkyPosY = targetPosY2;
 			
 			iTween.MoveTo(waterAndSky, iTween.Hash(  "delay", 0.1f,
 											  "time", 0.5f, 
-											  "y",  waterAndSky.transform.localPosition.y + waterAndSlyPosY, 
+											  "y",  waterAndSky.transform.localPosition.y + waterAndSkyPosY, 
 											  "islocal", true,  
 											  "easeType", "linear"));
 			

@@ -25,18 +25,18 @@ public class CoorDinator  : MonoBehaviour
 
 			if (lastDropBoxController.previousBox != null)
 			{
-				float FixRange = cameraController.lastDropBox.transform.localScale.x/2-2;
+				float fixRange = cameraController.lastDropBox.transform.localScale.x/2-2;
 				GameObject fixBox = lastDropBoxController.previousBox;
 				
-				float preMinX = fixBox.transform.localPosition.x - FixRange/2 + 2;
-				float preMaxX = fixBox.transform.localPosition.x + FixRange/2 -2;
+				float preMinX = fixBox.transform.localPosition.x - fixRange/2 + 2;
+				float preMaxX = fixBox.transform.localPosition.x + fixRange/2 -2;
 				
 				BoxController box =  fixBox.GetComponent(typeof(BoxController)) as BoxController;
 				
 				if (box.boxTypeIndex == 17)
 				{
-					preMinX =  fixBox.transform.localPosition.x - (FixRange-30)/2+ 2;
-					preMaxX =  fixBox.transform.localPosition.x + (FixRange-30)/2- 2;
+					preMinX =  fixBox.transform.localPosition.x - (fixRange-30)/2+ 2;
+					preMaxX =  fixBox.transform.localPosition.x + (fixRange-30)/2- 2;
 				}
 				
 				if (transform.localPosition.x < preMinX)
@@ -49,8 +49,8 @@ public class CoorDinator  : MonoBehaviour
 				
 				if (preBox != null && preBox.previousBox!=null)
 				{
-					float tmpMinX = preBox.previousBox.transform.localPosition.x - FixRange/2+6;
-					float tmpMaxX = preBox.previousBox.transform.localPosition.x + FixRange/2-6;
+					float tmpMinX = preBox.previousBox.transform.localPosition.x - fixRange/2+6;
+					float tmpMaxX = preBox.previousBox.transform.localPosition.x + fixRange/2-6;
 					
 					if (transform.localPosition.x < tmpMinX)
 					transform.localPosition = new Vector3(tmpMinX, transform.localPosition.y, transform.localPosition.z);
@@ -60,8 +60,8 @@ public class CoorDinator  : MonoBehaviour
 				}
 				
 				
-				float firstMinX = cameraController.firstBox.transform.localPosition.x - FixRange/2;
-				float firstMaxX = cameraController.firstBox.transform.localPosition.x + FixRange/2;
+				float firstMinX = cameraController.firstBox.transform.localPosition.x - fixRange/2;
+				float firstMaxX = cameraController.firstBox.transform.localPosition.x + fixRange/2;
 				
 				if (transform.localPosition.x < firstMinX)
 				transform.localPosition = new Vector3(firstMinX, transform.localPosition.y, transform.localPosition.z);
