@@ -7,7 +7,7 @@ public virtual void HideLogoEndAndGameStart()
 {
     currentStep= "GameScene" ;
     canControl= true ;
-    handASCSprite .spriteName = "ArmHand1" ;
+    handASCSprite.spriteName = "ArmHand1" ;
     GameObject[] boxArray=     GameObject.FindGameObjectsWithTag ("Box");
     foreach (GameObject box in boxArray) {
         box.active=false;
@@ -20,15 +20,13 @@ public virtual void HideLogoEndAndGameStart()
 
 public virtual void HideCoordinator()
 {
-    if ((coordinator .GetComponent(typeof(UISprite )) as UISprite ).alpha != 0) {
-        var Fading= 1.2f;
-        var t= TweenAlpha.Begin(coordinator , Fading, 0);
+    if ((coordinator.GetComponent(typeof(UISprite )) as UISprite ).alpha != 0) {
+        var t= TweenAlpha.Begin(coordinator , 1.2f, 0);
         t.from = 1;
     }
     
-    if ((coordinator2 .GetComponent(typeof(UISprite )) as UISprite ).alpha != 0) {
-        var Fading2= 1.2f;
-        var t2= TweenAlpha.Begin(coordinator2 , Fading2, 0);
+    if ((coordinator2.GetComponent(typeof(UISprite )) as UISprite ).alpha != 0) {
+        var t2= TweenAlpha.Begin(coordinator2 , 1.2f, 0);
         t2.from = 1;
     }
             
@@ -41,7 +39,7 @@ public virtual void ShowCoordinator()
 {
     if (isFirstCoordinator==false) {
                        
-        var skillCoordinatorFile = Application .persistentDataPath+ "/skillCoordinator.txt";
+        var skillCoordinatorFile = Application.persistentDataPath+ "/skillCoordinator.txt";
         var skillCoordinatorStr= ReadTXTFile(skillCoordinatorFile).Trim();
         
         var c = UnityScript.Lang.UnityBuiltins.parseInt(skillCoordinatorStr);
@@ -49,8 +47,8 @@ public virtual void ShowCoordinator()
                          
         if (c<=0) {
             var errorClip= Resources.Load("Sound/error")as AudioClip;
-            audioSource1 .clip= errorClip;
-            audioSource1 .Play();
+            audioSource1.clip= errorClip;
+            audioSource1.Play();
         } else {
                           
             c--;
@@ -58,17 +56,15 @@ public virtual void ShowCoordinator()
             UpdateSkillCoordinator();
             
             var coorShowClip= Resources.Load("Sound/coorShow")as AudioClip;
-            audioSource1 .clip= coorShowClip;
-            audioSource1 .Play();
-            var Fading= 1.2f;
-            var t= TweenAlpha.Begin(coordinator2 , Fading, 1);
+            audioSource1.clip= coorShowClip;
+            audioSource1.Play();
+            var t= TweenAlpha.Begin(coordinator2 , 1.2f, 1);
             t.from = 0;
             alreadyShowCoordinator = true;
         }
     } else {
 
-        var Fading = 1.2f;
-        var t = TweenAlpha.Begin(coordinator , Fading, 1);
+        var t = TweenAlpha.Begin(coordinator , 1.2f, 1);
         t.from = 0;
         alreadyShowCoordinator = true;
         
@@ -115,25 +111,17 @@ public virtual void CreateFirstBox()
     }
     
                
-    var newBox= Instantiate(Resources.Load(boxName), new Vector3(160*-1*root .transform.localScale.x, 0, 0), new Quaternion(0, 0, 0, 0))as GameObject;
+    var newBox= Instantiate(Resources.Load(boxName), new Vector3(160*-1*root.transform.localScale.x, 0, 0), new Quaternion(0, 0, 0, 0))as GameObject;
     
-    newBox .transform.parent = root .transform;
-    var boxPosition = newBox .transform.localPosition;
+    newBox.transform.parent = root.transform;
+    var boxPosition = newBox.transform.localPosition;
     boxPosition.z = 272;
-    newBox .transform.localPosition = boxPosition;
-    var boxScale = newBox .transform.localScale;
-    boxScale.x = 150;
-    newBox .transform.localScale = boxScale;
-    boxScale = newBox .transform.localScale;
-    boxScale.y = 150;
-    newBox .transform.localScale = boxScale;
-    boxScale = newBox .transform.localScale;
-    boxScale.z = 150;
-    newBox .transform.localScale = boxScale;
-    boxPosition = newBox .transform.localPosition;
-    boxPosition.y = ( camera .transform.localPosition.y+280);
-    newBox .transform.localPosition = boxPosition;
-    (newBox .GetComponent(typeof(BoxController )) as BoxController ).boxTypeIndex=box;
+    newBox.transform.localPosition = boxPosition;
+    newBox.transform.localScale = new Vector3(150, 150, 150);
+    boxPosition = newBox.transform.localPosition;
+    boxPosition.y = ( camera.transform.localPosition.y+280);
+    newBox.transform.localPosition = boxPosition;
+    (newBox.GetComponent(typeof(BoxController )) as BoxController ).boxTypeIndex=box;
 }
 
 public virtual void ShowShop()
@@ -174,11 +162,11 @@ public virtual void ShowMan()
 
 public virtual void UpdateManStatus()
 {
-    if (inMan) (manContainer .GetComponent(typeof(UIWidget )) as UIWidget ).alpha = 1; else (manContainer .GetComponent(typeof(UIWidget )) as UIWidget ).alpha = 0;
+    if (inMan) (manContainer.GetComponent(typeof(UIWidget )) as UIWidget ).alpha = 1; else (manContainer.GetComponent(typeof(UIWidget )) as UIWidget ).alpha = 0;
             
-    var man1= (GameObject .Find("Man01").GetComponent(typeof(UISprite )) as UISprite );
-    var man2= (GameObject .Find("Man02").GetComponent(typeof(UISprite )) as UISprite );
-    var man3= (GameObject .Find("Man03").GetComponent(typeof(UISprite )) as UISprite );
+    var man1= (GameObject.Find("Man01").GetComponent(typeof(UISprite )) as UISprite );
+    var man2= (GameObject.Find("Man02").GetComponent(typeof(UISprite )) as UISprite );
+    var man3= (GameObject.Find("Man03").GetComponent(typeof(UISprite )) as UISprite );
         
     if (inManIndex==1) {
         man1.alpha= 1;
@@ -200,7 +188,7 @@ public virtual void UpdateManStatus()
         
         
     var manIndexStr= inManIndex+"/3";
-    var pageLabel= (GameObject .Find("PageLabel").GetComponent(typeof(UILabel )) as UILabel );
+    var pageLabel= (GameObject.Find("PageLabel").GetComponent(typeof(UILabel )) as UILabel );
     pageLabel.text= manIndexStr;
                 
 }

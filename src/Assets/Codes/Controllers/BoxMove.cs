@@ -33,13 +33,11 @@ public class BoxMove : UnityEngine.MonoBehaviour
 		}
 		
 		UnityEngine.GameObject arm = UnityEngine.GameObject.Find("ArmASC");
-		float tempX = this.transform.localPosition.x;
 		UnityEngine.Vector3 armLocalPos = arm.transform.localPosition;
-		armLocalPos.x = tempX;
+		armLocalPos.x = this.transform.localPosition.x;
 		arm.transform.localPosition = armLocalPos;
-		float tempY = this.transform.localPosition.y + 390;	
 		armLocalPos = arm.transform.localPosition;
-		armLocalPos.y = tempY;	
+		armLocalPos.y = this.transform.localPosition.y + 390;	
 		arm.transform.localPosition = armLocalPos;
 		
 		this.armPosX = (int)arm.transform.localPosition.x;
@@ -83,26 +81,13 @@ public class BoxMove : UnityEngine.MonoBehaviour
 		float posX = -160*(uiRoot.transform.localScale.x);
 		UnityEngine.GameObject newBox = (UnityEngine.GameObject)(UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Prefabs/box01"), new UnityEngine.Vector3(posX, 0, 0), new UnityEngine.Quaternion(0, 0, 0, 0)));
 		newBox.transform.parent = uiRoot.transform;
-		float tempZ = 272;
 		UnityEngine.Vector3 newLocalPos = newBox.transform.localPosition;
-		newLocalPos.z = tempZ;
+		newLocalPos.z = 272;
 		newBox.transform.localPosition = newLocalPos;
-		int tempScale = 140;
-		UnityEngine.Vector3 localScale = newBox.transform.localScale;
-		localScale.x = tempScale;
-		newBox.transform.localScale = localScale;
-		tempScale = 140;
-		localScale = newBox.transform.localScale;
-		localScale.y = tempScale;
-		newBox.transform.localScale = localScale;
-		tempScale = 140;
-		localScale = newBox.transform.localScale;
-		localScale.z = tempScale;
-		newBox.transform.localScale = localScale;
+		newBox.transform.localScale = new UnityEngine.Vector3(140, 140, 140);
 		
-		float tempY = mainCamera.transform.localPosition.y + 280;
 		newLocalPos = newBox.transform.localPosition;
-		newLocalPos.y = tempY;
+		newLocalPos.y = mainCamera.transform.localPosition.y + 280;
 		newBox.transform.localPosition = newLocalPos;
 	
 	}	
@@ -137,19 +122,16 @@ public class BoxMove : UnityEngine.MonoBehaviour
 				{
 					box2.transform.rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezeAll;
 					
-					int tempX = 0;					
 					UnityEngine.Quaternion rotation = box2.transform.localRotation;
-					rotation.x = tempX;
+					rotation.x = 0;
 					box2.transform.localRotation = rotation;
 					
-					int tempY = 0;
 					rotation = box2.transform.localRotation;
-					rotation.y = tempY;
+					rotation.y = 0;
 					box2.transform.localRotation = rotation;
 					
-					int tempZ = 0;
 					rotation = box2.transform.localRotation;
-					rotation.z = tempZ;
+					rotation.z = 0;
 					box2.transform.localRotation = rotation;
 				}
 			}
@@ -279,7 +261,4 @@ public class BoxMove : UnityEngine.MonoBehaviour
 		boxMove.enabled = false;		
 	}
 	
-	public virtual void Main()
-	{
-	}
 }

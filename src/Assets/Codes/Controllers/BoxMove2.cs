@@ -45,13 +45,11 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 		}
 		
 		UnityEngine.GameObject arm = UnityEngine.GameObject.Find("ArmASC");
-		float tempX = this.transform.localPosition.x;
 		UnityEngine.Vector3 armLocalPos = arm.transform.localPosition;
-		armLocalPos.x = tempX;
+		armLocalPos.x = this.transform.localPosition.x;
 		arm.transform.localPosition = armLocalPos;
-		float tempY = this.transform.localPosition.y + 400;	
 		armLocalPos = arm.transform.localPosition;
-		armLocalPos.y = tempY;	
+		armLocalPos.y = this.transform.localPosition.y + 400;	
 		arm.transform.localPosition = armLocalPos;
 		
 		this.armPosX = (int)arm.transform.localPosition.x;
@@ -115,25 +113,12 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 		float posX = -160*(uiRoot.transform.localScale.x);
 		UnityEngine.GameObject newBox = (UnityEngine.GameObject)(UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Prefabs/box01"), new UnityEngine.Vector3(posX, 0, 0), new UnityEngine.Quaternion(0, 0, 0, 0)));
 		newBox.transform.parent = uiRoot.transform;
-		float tempZ = 272;
 		UnityEngine.Vector3 newLocalPos = newBox.transform.localPosition;
-		newLocalPos.z = tempZ;
+		newLocalPos.z = 272;
 		newBox.transform.localPosition = newLocalPos;
-		int tempScale = 150;
-		UnityEngine.Vector3 localScale = newBox.transform.localScale;
-		localScale.x = tempScale;
-		newBox.transform.localScale = localScale;
-		tempScale = 150;
-		localScale = newBox.transform.localScale;
-		localScale.y = tempScale;
-		newBox.transform.localScale = localScale;
-		tempScale = 150;
-		localScale = newBox.transform.localScale;
-		localScale.z = tempScale;
-		newBox.transform.localScale = localScale;		
-		float tempY = mainCamera.transform.localPosition.y + 280;
+		newBox.transform.localScale = new UnityEngine.Vector3(150, 150, 150);
 		newLocalPos = newBox.transform.localPosition;
-		newLocalPos.y = tempY;
+		newLocalPos.y = mainCamera.transform.localPosition.y + 280;
 		newBox.transform.localPosition = newLocalPos;
 	
 	}	
@@ -388,7 +373,4 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 
 	}
 	
-	public virtual void Main()
-	{
-	}
 }
