@@ -1,4 +1,4 @@
-// J1 launch, J2 help, J20 save files, J21 background.
+// Launch, help, save files and the background.
 using System.IO;
 using UnityEngine;
 using Xunit;

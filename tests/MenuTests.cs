@@ -1,4 +1,4 @@
-// J10-J17, J19: the menus and screens, and the rules they rest on.
+// The menus and screens, and the rules they rest on.
 using System;
 using System.IO;
 using System.Linq;

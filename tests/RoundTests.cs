@@ -1,4 +1,4 @@
-// J3-J9, J18, J22: a round of the game, and the rules it rests on.
+// A round of the game, and the rules it rests on.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1720,21 +1720,21 @@ public class BoxController : MonoBehaviour
 			sscoreLabel0.spriteName = num3;
 			int newY = 50;
 			scoreLabel0.transform.localPosition = new Vector3(scoreLabel0.transform.localPosition.x,newY,scoreLabel0.transform.localPosition.z);
-			iTween.MoveTo(scoreLabel0, iTween.Hash("delay",(float)0,"time",0.3f,"y",0,"islocal",true,"easeType","spring"));
+			iTween.MoveTo(scoreLabel0, iTween.Hash("delay",0f,"time",0.3f,"y",0,"islocal",true,"easeType","spring"));
 		};
 		if(sscoreLabel00.spriteName != num2)
 		{
 			sscoreLabel00.spriteName = num2;
 			int newY = 60;
 			scoreLabel00.transform.localPosition = new Vector3(scoreLabel00.transform.localPosition.x,newY,scoreLabel00.transform.localPosition.z);
-			iTween.MoveTo(scoreLabel00, iTween.Hash("delay",(float)0,"time",0.3f,"y",10,"islocal",true,"easeType","spring"));
+			iTween.MoveTo(scoreLabel00, iTween.Hash("delay",0f,"time",0.3f,"y",10,"islocal",true,"easeType","spring"));
 		};
 		if(sscoreLabel000.spriteName != num1)
 		{
 			sscoreLabel000.spriteName = num1;
 			int newY = 70;
 			scoreLabel000.transform.localPosition = new Vector3(scoreLabel000.transform.localPosition.x,newY,scoreLabel000.transform.localPosition.z);
-			iTween.MoveTo(scoreLabel000, iTween.Hash("delay",(float)0,"time",0.3f,"y",20,"islocal",true,"easeType","spring"));
+			iTween.MoveTo(scoreLabel000, iTween.Hash("delay",0f,"time",0.3f,"y",20,"islocal",true,"easeType","spring"));
 		};
 		
 		failSprite000.spriteName = sscoreLabel000.spriteName;
