@@ -55,26 +55,22 @@ public partial class CameraController : MonoBehaviour
     	string mutecontents = ReadTXTFile(mutefilePath);
 
     	if (musiccontents.Trim() == "on") {
-    		var x = -15;
     		Vector3 v = musicOnOffBtn.localPosition;
-    		v.x = x;
+    		v.x = -15;
     		musicOnOffBtn.localPosition = v;
     	} else {
-    		var x = 15;
     		Vector3 v = musicOnOffBtn.localPosition;
-    		v.x = x;
+    		v.x = 15;
     		musicOnOffBtn.localPosition = v;
     	}
 
     	if (mutecontents.Trim() == "on") {
-    		var x = -15;
     		Vector3 v = muteOnOffBtn.localPosition;
-    		v.x = x;
+    		v.x = -15;
     		muteOnOffBtn.localPosition = v;
     	} else {
-    		var x = 15;
     		Vector3 v = muteOnOffBtn.localPosition;
-    		v.x = x;
+    		v.x = 15;
     		muteOnOffBtn.localPosition = v;
     	}
     	settingContainerIndex = 1;
@@ -182,17 +178,15 @@ public partial class CameraController : MonoBehaviour
     		if (settingContainerIndex == 1) {
     			musicBtn.GetComponent<UISprite>().alpha = 1f;
     			muteBtn.GetComponent<UISprite>().alpha = 0f;
-    			var y = 182;
     			Vector3 v = barbg.localPosition;
-    			v.y = y;
+    			v.y = 182;
     			barbg.localPosition = v;
     		}
     		if (settingContainerIndex == 2) {
     			musicBtn.GetComponent<UISprite>().alpha = 0f;
     			muteBtn.GetComponent<UISprite>().alpha = 1f;
-    			var y = 118;
     			Vector3 v = barbg.localPosition;
-    			v.y = y;
+    			v.y = 118;
     			barbg.localPosition = v;
     		}
     	} else {

@@ -84,7 +84,7 @@ public partial class CameraController : MonoBehaviour {
 		iTween.MoveTo(rightContainer,iTween.Hash("time",0.5f,"x",660,"islocal",true,"easeType","linear","oncomplete","RestartBegin","oncompletetarget", gameObject));
 		
 		float score_alphaTime = 0.2f;
-		TweenAlpha userScoreA = TweenAlpha.Begin(userScore,score_alphaTime,0);
+		TweenAlpha.Begin(userScore,score_alphaTime,0);
 		UISprite s0 = GameObject.Find("FlowNumber000").GetComponent(typeof(UISprite)) as UISprite;
 		UISprite s1 = GameObject.Find("FlowNumber00").GetComponent(typeof(UISprite)) as UISprite;
 		UISprite s2 = GameObject.Find("FlowNumber0").GetComponent(typeof(UISprite)) as UISprite;
@@ -164,7 +164,7 @@ public partial class CameraController : MonoBehaviour {
 		iTween.MoveTo(rightContainer,iTween.Hash("time",0.5f,"x",660,"islocal",true,"easeType","linear","oncomplete","RestartBegin","oncompletetarget", gameObject));
 		
 		float score_alphaTime = 0.5f;
-		TweenAlpha userScoreA = TweenAlpha.Begin(userScore,score_alphaTime,0);
+		TweenAlpha.Begin(userScore,score_alphaTime,0);
 		UISprite s0 = GameObject.Find("FlowNumber000").GetComponent(typeof(UISprite)) as UISprite;
 		UISprite s1 = GameObject.Find("FlowNumber00").GetComponent(typeof(UISprite)) as UISprite;
 		UISprite s2 = GameObject.Find("FlowNumber0").GetComponent(typeof(UISprite)) as UISprite;

@@ -65,10 +65,10 @@ public partial class CameraController : MonoBehaviour
         {
             if (Input.GetKeyDown(KeyCode.JoystickButton0) || Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(LineFeedKey))
 			{
-				string file1 = Application.persistentDataPath + "/skillHeart.txt";
-				string text1 = ReadTXTFile(file1).Trim();
-				int num1 = int.Parse(text1);
-				if(num1 <= 0)
+				string heartFile = Application.persistentDataPath + "/skillHeart.txt";
+				string heartStr = ReadTXTFile(heartFile).Trim();
+				int heartNum = int.Parse(heartStr);
+				if(heartNum <= 0)
 				{
 					AudioClip clip = (AudioClip)Resources.Load("Sound/error");
 					audioSource1.clip = clip;
@@ -80,8 +80,8 @@ public partial class CameraController : MonoBehaviour
 					UIWidget widget = gameOverContainer.GetComponent(typeof(UIWidget)) as UIWidget;
 					widget.alpha = 0;
 
-					num1 = num1 - 1;
-					WriteTXTFile(file1, num1 + "");
+					heartNum = heartNum - 1;
+					WriteTXTFile(heartFile, heartNum + "");
 					UpdateSkillHeart();
 
 					string recFile = Application.persistentDataPath + "/reward/oneHeart_" + nowDate + ".txt";
@@ -122,8 +122,8 @@ public partial class CameraController : MonoBehaviour
                 {
 			        //Change avatar
 
-			        string file1 = Application.persistentDataPath + "/avatar.txt";
-			        WriteTXTFile(file1, string.Empty + selecteAvatarIndex);
+			        string avatarFile = Application.persistentDataPath + "/avatar.txt";
+			        WriteTXTFile(avatarFile, string.Empty + selecteAvatarIndex);
 			        UISprite avatarSprite = userInfoContainer.transform.Find("BG/AvatarImage").gameObject.GetComponent(typeof(UISprite)) as UISprite;
 			        UISprite avatarSprite2 = userInfoGroup.transform.Find("UserInfo/LeftAvatarImage").gameObject.GetComponent(typeof(UISprite)) as UISprite;
 
@@ -191,8 +191,8 @@ public partial class CameraController : MonoBehaviour
 			        }
 
 			        avatarSprite2.spriteName = avatarSprite.spriteName;
-					string file2 = Application.persistentDataPath + "/nickname.txt";
-					WriteTXTFile(file2, nickname);
+					string nicknameFile = Application.persistentDataPath + "/nickname.txt";
+					WriteTXTFile(nicknameFile, nickname);
 					UpdateNicknameLabel();
 
                     inSelectAvatar = false;
@@ -226,27 +226,27 @@ public partial class CameraController : MonoBehaviour
 
                     if (userInfoContainerIndex == 2)
                     {
-                        UISprite sprite1 = userInfoContainer.transform.Find("BG/SexIcon").gameObject.GetComponent(typeof(UISprite)) as UISprite;
-                        UISprite sprite2 = userInfoGroup.transform.Find("UserInfo/LeftSexIcon").gameObject.GetComponent(typeof(UISprite)) as UISprite;
+                        UISprite sexIcon = userInfoContainer.transform.Find("BG/SexIcon").gameObject.GetComponent(typeof(UISprite)) as UISprite;
+                        UISprite leftSexIcon = userInfoGroup.transform.Find("UserInfo/LeftSexIcon").gameObject.GetComponent(typeof(UISprite)) as UISprite;
 
-                        string file1 = Application.persistentDataPath + "/sex.txt";
-                        string text1 = ReadTXTFile(file1);
-    				    if(text1.Trim() == "1")
+                        string sexFile = Application.persistentDataPath + "/sex.txt";
+                        string sex = ReadTXTFile(sexFile);
+    				    if(sex.Trim() == "1")
     				    {
-        				    text1 = "2";
-        				    WriteTXTFile(file1, "2");
+        				    sex = "2";
+        				    WriteTXTFile(sexFile, "2");
                             
     				    }
                         else
                         {
-        				    text1 = "1";
-        				    WriteTXTFile(file1, "1");                                
+        				    sex = "1";
+        				    WriteTXTFile(sexFile, "1");                                
                         }
 
-                        if (text1 == "1") sprite1.spriteName = "iconSex1";
-                        else sprite1.spriteName = "iconSex2";
+                        if (sex == "1") sexIcon.spriteName = "iconSex1";
+                        else sexIcon.spriteName = "iconSex2";
 
-                        sprite2.spriteName = sprite1.spriteName;
+                        leftSexIcon.spriteName = sexIcon.spriteName;
 
 						audioSource1.clip = clickClip;
 						audioSource1.Play();
