@@ -1,7 +1,7 @@
-using System;
+using UnityEngine;
 
-[Serializable]
-public class BoxMove : UnityEngine.MonoBehaviour
+[System.Serializable]
+public class BoxMove : MonoBehaviour
 {
 	public int BoxIndex = 0;
 	public int armPosX;
@@ -17,23 +17,23 @@ public class BoxMove : UnityEngine.MonoBehaviour
 	
 	public virtual void Start()
 	{
-		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");		
+		GameObject mainCamera = GameObject.Find("Camera");		
 		if (BoxIndex==0)
 		{
-			UnityEngine.GameObject[] boxList = UnityEngine.GameObject.FindGameObjectsWithTag("Box");
+			GameObject[] boxList = GameObject.FindGameObjectsWithTag("Box");
 			this.BoxIndex = boxList.Length;
-			UnityEngine.Debug.Log("dangqian : " + boxList.Length);			
+			Debug.Log("dangqian : " + boxList.Length);			
 			CameraController cameraScript = (CameraController)mainCamera.GetComponent(typeof(CameraController));
 			cameraScript.lastBoxIndex = this.BoxIndex;
 			cameraScript.lastBox = this.gameObject;
 			if (cameraScript.lastDropBox == null)
 			{
-				UnityEngine.Debug.Log("没有落地的箱子");
+				Debug.Log("没有落地的箱子");
 			}
 		}
 		
-		UnityEngine.GameObject arm = UnityEngine.GameObject.Find("ArmASC");
-		UnityEngine.Vector3 armLocalPos = arm.transform.localPosition;
+		GameObject arm = GameObject.Find("ArmASC");
+		Vector3 armLocalPos = arm.transform.localPosition;
 		armLocalPos.x = this.transform.localPosition.x;
 		arm.transform.localPosition = armLocalPos;
 		armLocalPos = arm.transform.localPosition;
@@ -51,14 +51,14 @@ public class BoxMove : UnityEngine.MonoBehaviour
 	public virtual void BoxStartMove()
 	{
 		canControll = false;
-		UnityEngine.GameObject arm = UnityEngine.GameObject.Find("ArmASC");
+		GameObject arm = GameObject.Find("ArmASC");
 		
 		iTween.MoveTo(arm, iTween.Hash("delay",0.5f,"time",1.2f,"x",arm.transform.localPosition.x,"z",arm.transform.localPosition.z,"y",arm.transform.localPosition.y - 400,"islocal",true,"easeType","linear","oncomplete","FirstMoveEnd","oncompletetarget",this.gameObject));
 	}
 	
 	public virtual void FirstMoveEnd()
 	{
-		UnityEngine.GameObject arm = UnityEngine.GameObject.Find("ArmASC");
+		GameObject arm = GameObject.Find("ArmASC");
 		canControll = true;
 		iTween.MoveTo(arm, iTween.Hash("time",3.5f,"x",arm.transform.localPosition.x + 400,"z",arm.transform.localPosition.z,"y",arm.transform.localPosition.y,"islocal",true,"easeType","linear","oncomplete","SecondMoveEnd","oncompletetarget",this.gameObject));
 	}
@@ -66,25 +66,25 @@ public class BoxMove : UnityEngine.MonoBehaviour
 	public virtual void SecondMoveEnd()
 	{
 		canControll = false;
-		UnityEngine.GameObject arm = UnityEngine.GameObject.Find("ArmASC");
+		GameObject arm = GameObject.Find("ArmASC");
 		iTween.MoveTo(arm, iTween.Hash("time",1.2f,"x",arm.transform.localPosition.x,"z",arm.transform.localPosition.z,"y",this.armPosY,"islocal",true,"easeType","linear","oncomplete","LastMoveEnd","oncompletetarget",this.gameObject));
 	}
 	
 	public virtual void CreateNewBox()
 	{
-		UnityEngine.GameObject armHand = UnityEngine.GameObject.Find("HandASC");
+		GameObject armHand = GameObject.Find("HandASC");
 		UISprite armHandSprite = (UISprite)armHand.GetComponent("UISprite");
 		armHandSprite.spriteName = "ArmHand1";
-		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
+		GameObject mainCamera = GameObject.Find("Camera");
 
-		UnityEngine.GameObject uiRoot = UnityEngine.GameObject.Find("UIRoot");
+		GameObject uiRoot = GameObject.Find("UIRoot");
 		float posX = -160*(uiRoot.transform.localScale.x);
-		UnityEngine.GameObject newBox = (UnityEngine.GameObject)(UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Prefabs/box01"), new UnityEngine.Vector3(posX, 0, 0), new UnityEngine.Quaternion(0, 0, 0, 0)));
+		GameObject newBox = (GameObject)(Object.Instantiate(Resources.Load("Prefabs/box01"), new Vector3(posX, 0, 0), new Quaternion(0, 0, 0, 0)));
 		newBox.transform.parent = uiRoot.transform;
-		UnityEngine.Vector3 newLocalPos = newBox.transform.localPosition;
+		Vector3 newLocalPos = newBox.transform.localPosition;
 		newLocalPos.z = 272;
 		newBox.transform.localPosition = newLocalPos;
-		newBox.transform.localScale = new UnityEngine.Vector3(140, 140, 140);
+		newBox.transform.localScale = new Vector3(140, 140, 140);
 		
 		newLocalPos = newBox.transform.localPosition;
 		newLocalPos.y = mainCamera.transform.localPosition.y + 280;
@@ -96,7 +96,7 @@ public class BoxMove : UnityEngine.MonoBehaviour
 	public virtual void LastMoveEnd()
 	{
 		canControll = false;
-		UnityEngine.Debug.Log("last move end");
+		Debug.Log("last move end");
 		if (isDrop)
 		{
 			CheckSuccess();
@@ -106,23 +106,23 @@ public class BoxMove : UnityEngine.MonoBehaviour
 		else
 		{
 			this.gameObject.active = false;
-			UnityEngine.Object.Destroy(this.gameObject);
+			Object.Destroy(this.gameObject);
 			this.CreateNewBox();			
 		}
 		int lastBoxIndex = BoxIndex - 4;
 		if (lastBoxIndex >= 1)
 		{
-			UnityEngine.GameObject[] boxList = UnityEngine.GameObject.FindGameObjectsWithTag("Box");
-			foreach (UnityEngine.GameObject box2 in boxList)
+			GameObject[] boxList = GameObject.FindGameObjectsWithTag("Box");
+			foreach (GameObject box2 in boxList)
 			{
-				UnityEngine.Debug.Log(box2);
+				Debug.Log(box2);
 				BoxMove boxMove = (BoxMove)box2.GetComponent(typeof(BoxMove));
-				UnityEngine.Debug.Log(boxMove);
+				Debug.Log(boxMove);
 				if (boxMove.BoxIndex == lastBoxIndex)
 				{
-					box2.transform.rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezeAll;
+					box2.transform.rigidbody.constraints = RigidbodyConstraints.FreezeAll;
 					
-					UnityEngine.Quaternion rotation = box2.transform.localRotation;
+					Quaternion rotation = box2.transform.localRotation;
 					rotation.x = 0;
 					box2.transform.localRotation = rotation;
 					
@@ -140,7 +140,7 @@ public class BoxMove : UnityEngine.MonoBehaviour
 
 	public virtual void CheckSuccess()
 	{
-		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
+		GameObject mainCamera = GameObject.Find("Camera");
 		CameraController cameraScript = (CameraController)mainCamera.GetComponent(typeof(CameraController));
 		if (cameraScript.lastDropBox==null)
 		{
@@ -156,7 +156,7 @@ public class BoxMove : UnityEngine.MonoBehaviour
 		}
 		else if (this.lastCollisionTag=="Box")
 		{
-			UnityEngine.GameObject currentDrop = cameraScript.lastDropBox;
+			GameObject currentDrop = cameraScript.lastDropBox;
 			if (this.transform.position.y > currentDrop.transform.position.y)
 			{
 				cameraScript.lastDropBox = this.gameObject;
@@ -177,12 +177,12 @@ public class BoxMove : UnityEngine.MonoBehaviour
 	
 	public virtual void Update()
 	{
-		UnityEngine.GameObject armObject = UnityEngine.GameObject.Find("ArmASC");
-		if ((UnityEngine.Input.GetKey(UnityEngine.KeyCode.DownArrow) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.JoystickButton0)))
+		GameObject armObject = GameObject.Find("ArmASC");
+		if ((Input.GetKey(KeyCode.DownArrow) || Input.GetKey(KeyCode.JoystickButton0)))
 		{
 		 	if (canControll)
 		 	{
-				UnityEngine.GameObject armHand = UnityEngine.GameObject.Find("HandASC");
+				GameObject armHand = GameObject.Find("HandASC");
 				UISprite armHandSprite = (UISprite)armHand.GetComponent("UISprite");
 				if (armHandSprite.spriteName != "ArmHand2")
 				{
@@ -190,9 +190,9 @@ public class BoxMove : UnityEngine.MonoBehaviour
 					iTween.Pause(armObject);
 					armHandSprite.spriteName = "ArmHand2";
 				}
-				UnityEngine.GameObject uiRoot = UnityEngine.GameObject.Find("UIRoot");
+				GameObject uiRoot = GameObject.Find("UIRoot");
 				this.gameObject.transform.parent = uiRoot.transform;
-				this.transform.rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezePositionZ | UnityEngine.RigidbodyConstraints.FreezeRotationX | UnityEngine.RigidbodyConstraints.FreezeRotationY;
+				this.transform.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
 			}
 		}
 		
@@ -200,7 +200,7 @@ public class BoxMove : UnityEngine.MonoBehaviour
 		{
 			if (this.unHookTime <= 0.4f)
 			{		
-				this.unHookTime += UnityEngine.Time.deltaTime;
+				this.unHookTime += Time.deltaTime;
 				if (this.unHookTime >= 0.4f)
 				{
 					iTween.Resume(armObject);
@@ -208,18 +208,18 @@ public class BoxMove : UnityEngine.MonoBehaviour
 			}
 		}		
 		
-		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
+		GameObject mainCamera = GameObject.Find("Camera");
 		CameraController cameraScript = (CameraController)mainCamera.GetComponent(typeof(CameraController));	
 		if (cameraScript.lastDropBox!=null)
 		{
-			UnityEngine.GameObject currentDrop = cameraScript.lastDropBox;
+			GameObject currentDrop = cameraScript.lastDropBox;
 			if (this.transform.position.y<currentDrop.transform.position.y)
 			{
 				Fail();
 			}
 		}
 		
-		UnityEngine.Vector3 vel = this.rigidbody.velocity;
+		Vector3 vel = this.rigidbody.velocity;
 		
 		if (this.isDrop&&!this.isFail&&!this.getCoin&&vel.x < 0.03f&&vel.x > -0.03f)
 		{
@@ -230,7 +230,7 @@ public class BoxMove : UnityEngine.MonoBehaviour
 		
 	}
 	
-	public virtual void OnCollisionEnter(UnityEngine.Collision collisionInfo)
+	public virtual void OnCollisionEnter(Collision collisionInfo)
 	{
 		BoxMove boxMove = (BoxMove)this.gameObject.GetComponent(typeof(BoxMove));
 		if(!(boxMove.enabled))
@@ -249,14 +249,14 @@ public class BoxMove : UnityEngine.MonoBehaviour
 	public virtual void Success()
 	{
 		this.isFail = false;
-		UnityEngine.Debug.Log("Success!!");
+		Debug.Log("Success!!");
 		this.CreateNewBox();
 	}
 	
 	public virtual void Fail()
 	{
 		this.isFail = true;
-		UnityEngine.Debug.Log("Fail!!");
+		Debug.Log("Fail!!");
 		BoxMove boxMove = (BoxMove)this.gameObject.GetComponent(typeof(BoxMove));
 		boxMove.enabled = false;		
 	}

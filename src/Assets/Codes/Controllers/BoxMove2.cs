@@ -1,7 +1,7 @@
-using System;
+using UnityEngine;
 
-[Serializable]
-public class BoxMove2 : UnityEngine.MonoBehaviour
+[System.Serializable]
+public class BoxMove2 : MonoBehaviour
 {
 	public int BoxIndex = 0;
 	public int armPosX;
@@ -14,7 +14,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	public bool isFail = false;
 	public float dropTime;
 	public string lastCollisionTag = string.Empty;
-	public UnityEngine.GameObject lastCollisionObject;
+	public GameObject lastCollisionObject;
 	public bool getCoin = false; 
 	public bool firstToLeft = false;
 	public float firstToLeftV = 0;
@@ -27,25 +27,25 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	public bool moveEnd = false;
 	public virtual void Start()
 	{
-		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");	
+		GameObject mainCamera = GameObject.Find("Camera");	
 		CameraController cameraScript = (CameraController)mainCamera.GetComponent(typeof(CameraController));
 		if (BoxIndex==0)
 		{
-			UnityEngine.GameObject[] boxList = UnityEngine.GameObject.FindGameObjectsWithTag("Box");
+			GameObject[] boxList = GameObject.FindGameObjectsWithTag("Box");
 			this.BoxIndex = boxList.Length;
-			UnityEngine.Debug.Log("dangqian : " + boxList.Length);			
+			Debug.Log("dangqian : " + boxList.Length);			
 
 			cameraScript.lastBoxIndex = this.BoxIndex;
 			cameraScript.lastBox = this.gameObject;
 			this.gameObject.name = "box__" + this.BoxIndex;
 			if (cameraScript.lastDropBox == null)
 			{
-				UnityEngine.Debug.Log("没有落地的箱子");
+				Debug.Log("没有落地的箱子");
 			}
 		}
 		
-		UnityEngine.GameObject arm = UnityEngine.GameObject.Find("ArmASC");
-		UnityEngine.Vector3 armLocalPos = arm.transform.localPosition;
+		GameObject arm = GameObject.Find("ArmASC");
+		Vector3 armLocalPos = arm.transform.localPosition;
 		armLocalPos.x = this.transform.localPosition.x;
 		arm.transform.localPosition = armLocalPos;
 		armLocalPos = arm.transform.localPosition;
@@ -63,7 +63,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	public virtual void BoxStartMove()
 	{
 		canControll = false;
-		UnityEngine.GameObject arm = UnityEngine.GameObject.Find("ArmASC");
+		GameObject arm = GameObject.Find("ArmASC");
 		//BOX 拿取有难度
 		float timeL = 1.2f;
 		if (this.BoxIndex < 20)
@@ -80,7 +80,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	
 	public virtual void FirstMoveEnd()
 	{
-		UnityEngine.GameObject arm = UnityEngine.GameObject.Find("ArmASC");
+		GameObject arm = GameObject.Find("ArmASC");
 		canControll = true;
 		iTween.MoveTo(arm, iTween.Hash("time",3.5f,"x",arm.transform.localPosition.x + 400,"z",arm.transform.localPosition.z,"y",arm.transform.localPosition.y,"islocal",true,"easeType","linear","oncomplete","SecondMoveEnd","oncompletetarget",this.gameObject));
 	}
@@ -88,7 +88,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	public virtual void SecondMoveEnd()
 	{
 		canControll = false;
-		UnityEngine.GameObject arm = UnityEngine.GameObject.Find("ArmASC");
+		GameObject arm = GameObject.Find("ArmASC");
 		float timeL = 1.2f;
 		if (this.BoxIndex < 20)
 			timeL = 0.6f;
@@ -104,19 +104,19 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	
 	public virtual void CreateNewBox()
 	{
-		UnityEngine.GameObject armHand = UnityEngine.GameObject.Find("HandASC");
+		GameObject armHand = GameObject.Find("HandASC");
 		UISprite armHandSprite = (UISprite)armHand.GetComponent("UISprite");
 		armHandSprite.spriteName = "ArmHand1";
-		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
+		GameObject mainCamera = GameObject.Find("Camera");
 
-		UnityEngine.GameObject uiRoot = UnityEngine.GameObject.Find("UIRoot");
+		GameObject uiRoot = GameObject.Find("UIRoot");
 		float posX = -160*(uiRoot.transform.localScale.x);
-		UnityEngine.GameObject newBox = (UnityEngine.GameObject)(UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Prefabs/box01"), new UnityEngine.Vector3(posX, 0, 0), new UnityEngine.Quaternion(0, 0, 0, 0)));
+		GameObject newBox = (GameObject)(Object.Instantiate(Resources.Load("Prefabs/box01"), new Vector3(posX, 0, 0), new Quaternion(0, 0, 0, 0)));
 		newBox.transform.parent = uiRoot.transform;
-		UnityEngine.Vector3 newLocalPos = newBox.transform.localPosition;
+		Vector3 newLocalPos = newBox.transform.localPosition;
 		newLocalPos.z = 272;
 		newBox.transform.localPosition = newLocalPos;
-		newBox.transform.localScale = new UnityEngine.Vector3(150, 150, 150);
+		newBox.transform.localScale = new Vector3(150, 150, 150);
 		newLocalPos = newBox.transform.localPosition;
 		newLocalPos.y = mainCamera.transform.localPosition.y + 280;
 		newBox.transform.localPosition = newLocalPos;
@@ -127,14 +127,14 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 		int lastBoxIndex = BoxIndex - 3;
 		if (lastBoxIndex >= 1)
 		{
-			UnityEngine.GameObject[] boxList = UnityEngine.GameObject.FindGameObjectsWithTag("Box");
-			foreach (UnityEngine.GameObject box2 in boxList)
+			GameObject[] boxList = GameObject.FindGameObjectsWithTag("Box");
+			foreach (GameObject box2 in boxList)
 			{
 				BoxMove2 boxMove = (BoxMove2)box2.GetComponent(typeof(BoxMove2));
 				if (boxMove.BoxIndex == lastBoxIndex)
 				{
-					UnityEngine.Debug.Log("lock box!!!!!!!!");
-					box2.transform.rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezeAll;
+					Debug.Log("lock box!!!!!!!!");
+					box2.transform.rigidbody.constraints = RigidbodyConstraints.FreezeAll;
 				}
 			}
 		}
@@ -148,7 +148,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 		}
 		moveEnd = true;
 		canControll = false;
-		UnityEngine.Debug.Log("last move end");
+		Debug.Log("last move end");
 		if (isDrop)
 		{
 			CheckSuccess();
@@ -159,7 +159,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 		else
 		{
 			this.gameObject.active = false;
-			UnityEngine.Object.Destroy(this.gameObject);
+			Object.Destroy(this.gameObject);
 			this.CreateNewBox();			
 		}
 	}
@@ -167,7 +167,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	public virtual void CheckSuccess()
 	{
 		
-		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
+		GameObject mainCamera = GameObject.Find("Camera");
 		CameraController cameraScript = (CameraController)mainCamera.GetComponent(typeof(CameraController));
 		if (cameraScript.lastDropBox==null)
 		{
@@ -178,13 +178,13 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				UnityEngine.Debug.Log("f1--");
+				Debug.Log("f1--");
 				this.Fail();
 			}
 		}
 		else if (this.lastCollisionTag=="Box")
 		{
-			UnityEngine.GameObject currentDrop = UnityEngine.GameObject.Find("targetName");
+			GameObject currentDrop = GameObject.Find("targetName");
 			if (currentDrop!=null)
 			{
 				if (this.transform.position.y > currentDrop.transform.position.y)
@@ -204,7 +204,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			UnityEngine.Debug.Log("f3--");
+			Debug.Log("f3--");
 			this.Fail();
 		}
 		
@@ -213,10 +213,10 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 			
 			if (lastCollisionTag=="Earth")
 			{
-				UnityEngine.Debug.Log("add earth joint");
-				UnityEngine.GameObject main = UnityEngine.GameObject.Find("EarthMain");
-				UnityEngine.FixedJoint fixedJoint = null;
-				fixedJoint = (UnityEngine.FixedJoint)this.gameObject.AddComponent(typeof(UnityEngine.FixedJoint));
+				Debug.Log("add earth joint");
+				GameObject main = GameObject.Find("EarthMain");
+				FixedJoint fixedJoint = null;
+				fixedJoint = (FixedJoint)this.gameObject.AddComponent(typeof(FixedJoint));
 				fixedJoint.connectedBody = main.rigidbody;
 				fixedJoint.enableCollision = true;
 				fixedJoint.breakForce = 7.1f;
@@ -225,9 +225,9 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 			
 			if (lastCollisionTag=="Box")
 			{
-				UnityEngine.Debug.Log("add joint");
-				UnityEngine.FixedJoint fixedJoint = null;
-				fixedJoint = (UnityEngine.FixedJoint)this.gameObject.AddComponent(typeof(UnityEngine.FixedJoint));
+				Debug.Log("add joint");
+				FixedJoint fixedJoint = null;
+				fixedJoint = (FixedJoint)this.gameObject.AddComponent(typeof(FixedJoint));
 				fixedJoint.connectedBody = lastCollisionObject.rigidbody;
 				fixedJoint.enableCollision = true;
 				
@@ -239,12 +239,12 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	
 	public virtual void Update()
 	{
-		UnityEngine.GameObject armObject = UnityEngine.GameObject.Find("ArmASC");
-		if ((UnityEngine.Input.GetKey(UnityEngine.KeyCode.DownArrow) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.JoystickButton0)))
+		GameObject armObject = GameObject.Find("ArmASC");
+		if ((Input.GetKey(KeyCode.DownArrow) || Input.GetKey(KeyCode.JoystickButton0)))
 		{
 		 	if (canControll)
 		 	{
-				UnityEngine.GameObject armHand = UnityEngine.GameObject.Find("HandASC");
+				GameObject armHand = GameObject.Find("HandASC");
 				UISprite armHandSprite = (UISprite)armHand.GetComponent("UISprite");
 				if (armHandSprite.spriteName != "ArmHand2")
 				{
@@ -252,9 +252,9 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 					iTween.Pause(armObject);
 					armHandSprite.spriteName = "ArmHand2";
 				}
-				UnityEngine.GameObject uiRoot = UnityEngine.GameObject.Find("UIRoot");
+				GameObject uiRoot = GameObject.Find("UIRoot");
 				this.gameObject.transform.parent = uiRoot.transform;
-				this.transform.rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezePositionZ | UnityEngine.RigidbodyConstraints.FreezeRotationX | UnityEngine.RigidbodyConstraints.FreezeRotationY;
+				this.transform.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
 			}
 		}
 		
@@ -262,7 +262,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 		{
 			if (this.unHookTime <= 0.4f)
 			{		
-				this.unHookTime += UnityEngine.Time.deltaTime;
+				this.unHookTime += Time.deltaTime;
 				if (this.unHookTime >= 0.4f)
 				{
 					iTween.Resume(armObject);
@@ -270,18 +270,18 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 			}
 		}		
 		
-		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
+		GameObject mainCamera = GameObject.Find("Camera");
 		CameraController cameraScript = (CameraController)mainCamera.GetComponent(typeof(CameraController));	
 		if (cameraScript.lastDropBox!=null)
 		{
-			UnityEngine.GameObject currentDrop = cameraScript.lastDropBox;
+			GameObject currentDrop = cameraScript.lastDropBox;
 			if (this.transform.position.y<currentDrop.transform.position.y)
 			{
 				Fail();
 			}
 		}
 		
-		UnityEngine.Vector3 vel = this.rigidbody.velocity;
+		Vector3 vel = this.rigidbody.velocity;
 			
 		if (this.isDrop&&!this.isFail&&!this.getCoin)
 		{
@@ -301,12 +301,12 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 					float cameraUpY = this.transform.localPosition.y + 600 - mainCamera.transform.localPosition.y;
 					iTween.MoveTo(mainCamera, iTween.Hash("delay",0.1f,"time",0.5f,"y",this.transform.localPosition.y + 600,"islocal",true,"easeType","linear"));
 					
-					UnityEngine.GameObject water = UnityEngine.GameObject.Find("WaterAndSky");
+					GameObject water = GameObject.Find("WaterAndSky");
 
 					float waterUpY = cameraUpY/2;
 					iTween.MoveTo(water, iTween.Hash("delay",0.1f,"time",0.5f,"y",water.transform.localPosition.y + waterUpY,"islocal",true,"easeType","linear"));
 
-					UnityEngine.GameObject boatFram = UnityEngine.GameObject.Find("BoatFram");
+					GameObject boatFram = GameObject.Find("BoatFram");
 					float boatFramUpY = cameraUpY/3;
 					iTween.MoveTo(boatFram, iTween.Hash("delay",0.1f,"time",0.5f,"y",boatFram.transform.localPosition.y + boatFramUpY,"islocal",true,"easeType","linear"));
 				}
@@ -319,7 +319,7 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	{
 	}
 	
-	public virtual void OnCollisionEnter(UnityEngine.Collision collisionInfo)
+	public virtual void OnCollisionEnter(Collision collisionInfo)
 	{
 		BoxMove2 boxMove = (BoxMove2)this.gameObject.GetComponent(typeof(BoxMove2));
 		if(!(boxMove.enabled))
@@ -341,12 +341,12 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 			BoxMove2 boxMove2 = (BoxMove2)collisionInfo.collider.gameObject.GetComponent(typeof(BoxMove2));
 			if (boxMove2.BoxIndex > lastBoxIndex)
 			{
-				this.gameObject.rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezePositionZ | UnityEngine.RigidbodyConstraints.FreezeRotationX | UnityEngine.RigidbodyConstraints.FreezeRotationY;
-				collisionInfo.collider.gameObject.rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezePositionZ | UnityEngine.RigidbodyConstraints.FreezeRotationX | UnityEngine.RigidbodyConstraints.FreezeRotationY;
-				UnityEngine.Debug.Log("解锁 " + collisionInfo.collider.gameObject.name);
+				this.gameObject.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
+				collisionInfo.collider.gameObject.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
+				Debug.Log("解锁 " + collisionInfo.collider.gameObject.name);
 				
-				UnityEngine.Debug.Log("解锁 self");
-				UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
+				Debug.Log("解锁 self");
+				GameObject mainCamera = GameObject.Find("Camera");
 				CameraController cameraScript = (CameraController)mainCamera.GetComponent(typeof(CameraController));
 				cameraScript.lastDropBox = this.gameObject;
 			}
@@ -363,11 +363,11 @@ public class BoxMove2 : UnityEngine.MonoBehaviour
 	public virtual void Fail()
 	{
 		this.isFail = true;
-		UnityEngine.Debug.Log("Fail!!");
+		Debug.Log("Fail!!");
 		BoxMove2 boxMove = (BoxMove2)this.gameObject.GetComponent(typeof(BoxMove2));
 		boxMove.enabled = false;	
 		
-		UnityEngine.GameObject mainCamera = UnityEngine.GameObject.Find("Camera");
+		GameObject mainCamera = GameObject.Find("Camera");
 		mainCamera.SendMessage("GameOver", this.gameObject);	
 		
 
