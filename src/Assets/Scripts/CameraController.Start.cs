@@ -483,12 +483,12 @@ public partial class CameraController : MonoBehaviour
 	{
 		string uuid = SystemInfo.deviceUniqueIdentifier;
 		
-		string[] argumentsArray1 = 
+		string[] data = 
 		{
 			uuid
 		};
 		
-		activity.Call("ReferRecharge", new object[] { argumentsArray1 });
+		activity.Call("ReferRecharge", new object[] { data });
 	}
 	
 	
