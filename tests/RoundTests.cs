@@ -143,6 +143,12 @@ public class RoundTests
 		Assert.Equal("3", play.Saved("reward/threeBox_" + System.DateTime.Now.ToString("yyyyMMdd") + ".txt"));
 		play.Do("wait 4");
 		Assert.Equal(3 * 3 + 5 + 5 + 10, int.Parse(play.Seen("GetScoreLabel")));
+		play.Do("RightArrow");
+		play.DropAt(25);
+		Assert.Equal("[accurate]", play.Seen("AmazingSprite01"));
+		Assert.Equal("[same3]", play.Seen("AmazingSprite02"));
+		play.Do("wait 4");
+		Assert.Equal(4 * 3 + 5 + 5 + 10 + 5 + 10, int.Parse(play.Seen("GetScoreLabel")));
 	}
 
 	[Fact]

@@ -1369,9 +1369,9 @@ public class BoxController : MonoBehaviour
 			if(sameColor >= 3)
 			{
 				perfect++;
-				if(sameColor==3)sameScoreText = "same3";
-				if(sameColor==6)sameScoreText = "same6";
-				if(sameColor==9)sameScoreText = "same9";
+				if(sameColor>=3)sameScoreText = "same3";
+				if(sameColor>=6)sameScoreText = "same6";
+				if(sameColor>=9)sameScoreText = "same9";
 				if(perfect==1)perfect1 = sameScoreText;
 				if(perfect==2)perfect2 = sameScoreText;
 				if(perfect==3)perfect3 = sameScoreText;
