@@ -184,7 +184,7 @@ public class BoxMove2 : MonoBehaviour
 		}
 		else if (this.lastCollisionTag=="Box")
 		{
-			GameObject currentDrop = GameObject.Find("targetName");
+			GameObject currentDrop = GameObject.Find("box__" + (this.BoxIndex - 1));
 			if (currentDrop!=null)
 			{
 				if (this.transform.position.y > currentDrop.transform.position.y)
