@@ -296,6 +296,7 @@ public partial class CameraController : MonoBehaviour
 		}
 		catch (System.Exception ex)
 		{
+			if (streamReader != null) streamReader.Close();
 			CreateEmptyFile(filename);
 			text = string.Empty;
 		}
@@ -325,6 +326,7 @@ public partial class CameraController : MonoBehaviour
 		}
 		catch (System.Exception ex)
 		{
+			Debug.LogException(ex);
 		}
 	}
 	
